@@ -1,0 +1,19 @@
+using System.Net.Http;
+
+namespace ZenleNia
+{
+    public class Controller<T> : Singleton<T> where T : new()
+    {
+        /// <summary>
+        /// Fetched from the NetworkManager singleton on every access instead of being cached.
+        /// </summary>
+        public IKickbackApi Api
+        {
+            get
+            {
+                var nm = Singleton<NetworkManager>.Instance;
+                return nm.KickbackApi;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenleNia
+{
+    public interface IScale
+    {
+        /// <summary>
+        /// Returns the display scale as a double.
+        /// </summary>
+        double GetScale();
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZenleNia
+{
+	public enum KickbackStatusCode
+	{
+		InvalidCard = 1,
+		AlreadyEnrolled = 2,
+		Success = 0,
+		Cancelled = 1,
+		FatalError = 4,
+		NotEnrolled = 5
+	}
+}
