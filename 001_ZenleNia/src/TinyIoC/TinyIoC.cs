@@ -186,4 +186,75 @@ namespace TinyIoC
         {
         }
     }
+
+    /// <summary>
+    /// The container: each registered type maps to the factory that gives its instance.
+    /// </summary>
+    public sealed class TinyIoCContainer
+    {
+        private readonly SafeDictionary<Type, Func<object>> _RegisteredTypes = new SafeDictionary<Type, Func<object>>();
+
+        public static TinyIoCContainer Current { get; } = new TinyIoCContainer();
+
+        /// <summary>
+        /// Registers the instance; a later registration of the same type replaces it.
+        /// </summary>
+        public void Register<RegisterType>(RegisterType instance) where RegisterType : class
+        {
+            _RegisteredTypes[typeof(RegisterType)] = () => instance;
+        }
+
+        /// <summary>
+        /// Registers RegisterImplementation as a singleton, built on first resolution.
+        /// </summary>
+        public void Register<RegisterType, RegisterImplementation>()
+            where RegisterType : class
+            where RegisterImplementation : class, RegisterType, new()
+        {
+            var instance = new Lazy<RegisterImplementation>(() => new RegisterImplementation());
+            _RegisteredTypes[typeof(RegisterType)] = () => instance.Value;
+        }
+
+        public ResolveType Resolve<ResolveType>() where ResolveType : class
+        {
+            return (ResolveType)Resolve(typeof(ResolveType));
+        }
+
+        private object Resolve(Type type)
+        {
+            Func<object> factory;
+            if (!_RegisteredTypes.TryGetValue(type, out factory))
+            {
+                throw new TinyIoCResolutionException(type);
+            }
+
+            try
+            {
+                return factory();
+            }
+            catch (Exception e)
+            {
+                throw new TinyIoCResolutionException(type, e);
+            }
+        }
+
+        /// <summary>
+        /// Fills every public settable property of input that is still null and whose type is
+        /// registered.
+        /// </summary>
+        public void BuildUp(object input)
+        {
+            var properties = input.GetType().GetProperties()
+                .Where(property => property.CanWrite && property.GetSetMethod() != null && !property.PropertyType.IsValueType());
+
+            foreach (var property in properties)
+            {
+                Func<object> factory;
+                if (_RegisteredTypes.TryGetValue(property.PropertyType, out factory) && property.GetValue(input, null) == null)
+                {
+                    property.SetValue(input, Resolve(property.PropertyType), null);
+                }
+            }
+        }
+    }
 }

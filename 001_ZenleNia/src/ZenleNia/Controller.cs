@@ -4,6 +4,10 @@ namespace ZenleNia
 {
     public class Controller<T> : Singleton<T> where T : new()
     {
+        protected Controller()
+        {
+        }
+
         /// <summary>
         /// Fetched from the NetworkManager singleton on every access instead of being cached.
         /// </summary>

@@ -21,6 +21,24 @@ namespace ZenleNia
 			DateTime.TryParse (me [key], out val);
 			return val;
 		}
+
+		/// <summary>
+		/// The value under key, or null when the key is missing.
+		/// </summary>
+		public static string GetString(this Dictionary<string, string> me, string key)
+		{
+			string val;
+			return me.TryGetValue(key, out val) ? val : null;
+		}
+
+		/// <summary>
+		/// "true" or "false" in any case; anything else, or a missing key, gives defaultValue.
+		/// </summary>
+		public static bool GetBool(this Dictionary<string, string> me, string key, bool defaultValue)
+		{
+			bool result;
+			return bool.TryParse(me.GetString(key), out result) ? result : defaultValue;
+		}
 	}
 
 	public static class DateTimeUtils

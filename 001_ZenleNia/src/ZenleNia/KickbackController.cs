@@ -5,7 +5,6 @@ using Plugin.Geolocator;
 using PCLStorage;
 using Plugin.Settings.Abstractions;
 using Plugin.Settings;
-using Plugin.CurrentActivity;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
@@ -16,7 +15,6 @@ using Newtonsoft.Json;
 using static System.Net.WebUtility;
 using System.Collections.Concurrent;
 
-using Amazon.Pinpoint;
 
 namespace ZenleNia
 {

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using ZenleNia.Logging;
 using Newtonsoft.Json;
-using Plugin.CurrentActivity;
 using Plugin.Geolocator;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
@@ -354,7 +353,7 @@ namespace ZenleNia
                 var ee = isRegisteredResponse.StatusCode;
                 switch (ee)
                 {
-                    case KickbackStatusCode.Registered:
+                    case KickbackStatusCode.AlreadyEnrolled:
                         OnUserControllerResponse(new ControllerResponseEvent
                         {
                             Response = ControllerUiResponse.CardRegistered,

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using mattmc3.dotmore.Collections.Generic;
 
 namespace ZenleNia.Configuration.Model
 {

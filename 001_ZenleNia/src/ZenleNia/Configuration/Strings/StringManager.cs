@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using mattmc3.dotmore.Collections.Generic;
 
 namespace ZenleNia.Configuration.Strings
 {
