@@ -1,7 +1,573 @@
 #pragma warning disable 1591
 
-namespace SkinningTemplate {
+namespace VallaVel {
 	public partial class Resource {
+		public partial class Array {
+			// aapt resource value: 0x7f030000
+			public const int global_canada_provinces = 2130903040;
+			
+			// aapt resource value: 0x7f030001
+			public const int global_countries = 2130903041;
+			
+			// aapt resource value: 0x7f030002
+			public const int global_months = 2130903042;
+			
+			// aapt resource value: 0x7f030003
+			public const int global_prefix_values = 2130903043;
+			
+			// aapt resource value: 0x7f030004
+			public const int global_us_states = 2130903044;
+			
+			static Array() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			private Array() {
+			}
+		}
+		public partial class Attribute {
+			// aapt resource value: 0x7f040000
+			public const int state_errored = 2130968576;
+			
+			// aapt resource value: 0x7f040001
+			public const int url = 2130968577;
+			
+			// aapt resource value: 0x7f040002
+			public const int url_title = 2130968578;
+			
+			static Attribute() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			private Attribute() {
+			}
+		}
+		public partial class Color {
+			// aapt resource value: 0x7f060000
+			public const int marker_hue = 2131099648;
+			
+			// aapt resource value: 0x7f060001
+			public const int popup_terms_button_text_color = 2131099649;
+			
+			static Color() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			private Color() {
+			}
+		}
+		public partial class Dimension {
+			// aapt resource value: 0x7f070000
+			public const int tab_banner_height = 2131165184;
+			
+			static Dimension() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			private Dimension() {
+			}
+		}
+		public partial class Drawable {
+			// aapt resource value: 0x7f080000
+			public const int about_tab_icon = 2131230720;
+			
+			// aapt resource value: 0x7f080001
+			public const int contact_tab_icon = 2131230721;
+			
+			// aapt resource value: 0x7f080002
+			public const int left_chevron = 2131230722;
+			
+			// aapt resource value: 0x7f080003
+			public const int location_pin = 2131230723;
+			
+			// aapt resource value: 0x7f080004
+			public const int locations_control_background = 2131230724;
+			
+			// aapt resource value: 0x7f080005
+			public const int locations_selected_control_background = 2131230725;
+			
+			// aapt resource value: 0x7f080006
+			public const int locations_tab_icon = 2131230726;
+			
+			// aapt resource value: 0x7f080007
+			public const int profile_tab_icon = 2131230727;
+			
+			// aapt resource value: 0x7f080008
+			public const int spinner_bg = 2131230728;
+			
+			// aapt resource value: 0x7f080009
+			public const int square_button_settings = 2131230729;
+			
+			// aapt resource value: 0x7f08000a
+			public const int square_button_your_card = 2131230730;
+			
+			// aapt resource value: 0x7f08000b
+			public const int terms_tab_icon = 2131230731;
+			
+			// aapt resource value: 0x7f08000c
+			public const int virt_card_card_back = 2131230732;
+			
+			// aapt resource value: 0x7f08000d
+			public const int your_location_pin = 2131230733;
+			
+			static Drawable() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			private Drawable() {
+			}
+		}
+		public partial class Id {
+			// aapt resource value: 0x7f0b0000
+			public const int about_tab = 2131427328;
+			
+			// aapt resource value: 0x7f0b0001
+			public const int ActivationCode = 2131427329;
+			
+			// aapt resource value: 0x7f0b0002
+			public const int AddressLine1Input = 2131427330;
+			
+			// aapt resource value: 0x7f0b0003
+			public const int AddressLine2Input = 2131427331;
+			
+			// aapt resource value: 0x7f0b0004
+			public const int alcoholCheckbox = 2131427332;
+			
+			// aapt resource value: 0x7f0b0005
+			public const int alcoholCheckBoxText = 2131427333;
+			
+			// aapt resource value: 0x7f0b0006
+			public const int AlcoholLayout = 2131427334;
+			
+			// aapt resource value: 0x7f0b0007
+			public const int Amenities = 2131427335;
+			
+			// aapt resource value: 0x7f0b0008
+			public const int AnswerFirstSecurityQuestionLabel = 2131427336;
+			
+			// aapt resource value: 0x7f0b0009
+			public const int AnswerSecondSecurityQuestionLabel = 2131427337;
+			
+			// aapt resource value: 0x7f0b000a
+			public const int banner_control = 2131427338;
+			
+			// aapt resource value: 0x7f0b000b
+			public const int banner_view = 2131427339;
+			
+			// aapt resource value: 0x7f0b000c
+			public const int barcode_view = 2131427340;
+			
+			// aapt resource value: 0x7f0b000d
+			public const int BirthdateFields = 2131427341;
+			
+			// aapt resource value: 0x7f0b000e
+			public const int BirthdateLabel = 2131427342;
+			
+			// aapt resource value: 0x7f0b000f
+			public const int ButtonLogin = 2131427343;
+			
+			// aapt resource value: 0x7f0b0010
+			public const int CancelButton = 2131427344;
+			
+			// aapt resource value: 0x7f0b0011
+			public const int CardlessEnrollmentButton = 2131427345;
+			
+			// aapt resource value: 0x7f0b0012
+			public const int CardlessEnrollmentLayout = 2131427346;
+			
+			// aapt resource value: 0x7f0b0013
+			public const int CardNumber = 2131427347;
+			
+			// aapt resource value: 0x7f0b0014
+			public const int CityInput = 2131427348;
+			
+			// aapt resource value: 0x7f0b0015
+			public const int ClearLocationInput = 2131427349;
+			
+			// aapt resource value: 0x7f0b0016
+			public const int ClubStatusButton = 2131427350;
+			
+			// aapt resource value: 0x7f0b0017
+			public const int contact_info_message = 2131427351;
+			
+			// aapt resource value: 0x7f0b0018
+			public const int contact_info_message_number = 2131427352;
+			
+			// aapt resource value: 0x7f0b0019
+			public const int contact_tab = 2131427353;
+			
+			// aapt resource value: 0x7f0b001a
+			public const int CountryEdit = 2131427354;
+			
+			// aapt resource value: 0x7f0b001b
+			public const int DayInput = 2131427355;
+			
+			// aapt resource value: 0x7f0b001c
+			public const int DirectionsButton = 2131427356;
+			
+			// aapt resource value: 0x7f0b001d
+			public const int DoneButton = 2131427357;
+			
+			// aapt resource value: 0x7f0b001e
+			public const int emailCheckbox = 2131427358;
+			
+			// aapt resource value: 0x7f0b001f
+			public const int emailCheckBoxText = 2131427359;
+			
+			// aapt resource value: 0x7f0b0020
+			public const int EmailInput = 2131427360;
+			
+			// aapt resource value: 0x7f0b0021
+			public const int EmailLabel = 2131427361;
+			
+			// aapt resource value: 0x7f0b0022
+			public const int EnrollButton = 2131427362;
+			
+			// aapt resource value: 0x7f0b0023
+			public const int Error = 2131427363;
+			
+			// aapt resource value: 0x7f0b0024
+			public const int ErrorMessage = 2131427364;
+			
+			// aapt resource value: 0x7f0b0025
+			public const int FantasyFootballLink = 2131427365;
+			
+			// aapt resource value: 0x7f0b0026
+			public const int FieldContainer1 = 2131427366;
+			
+			// aapt resource value: 0x7f0b0027
+			public const int FieldContainer2 = 2131427367;
+			
+			// aapt resource value: 0x7f0b0028
+			public const int FirstNameInput = 2131427368;
+			
+			// aapt resource value: 0x7f0b0029
+			public const int FirstQuestionSpinner = 2131427369;
+			
+			// aapt resource value: 0x7f0b002a
+			public const int FirstSecurityQuestionLabel = 2131427370;
+			
+			// aapt resource value: 0x7f0b002b
+			public const int ForgotCard = 2131427371;
+			
+			// aapt resource value: 0x7f0b002c
+			public const int ForgotPin = 2131427372;
+			
+			// aapt resource value: 0x7f0b002d
+			public const int fragmentContainer = 2131427373;
+			
+			// aapt resource value: 0x7f0b002e
+			public const int FuelBrand = 2131427374;
+			
+			// aapt resource value: 0x7f0b002f
+			public const int GameStatusButton = 2131427375;
+			
+			// aapt resource value: 0x7f0b0030
+			public const int LastName = 2131427376;
+			
+			// aapt resource value: 0x7f0b0031
+			public const int LastNameInput = 2131427377;
+			
+			// aapt resource value: 0x7f0b0032
+			public const int LocateMe = 2131427378;
+			
+			// aapt resource value: 0x7f0b0033
+			public const int LocationAddress1 = 2131427379;
+			
+			// aapt resource value: 0x7f0b0034
+			public const int LocationAddress2 = 2131427380;
+			
+			// aapt resource value: 0x7f0b0035
+			public const int LocationAddress3 = 2131427381;
+			
+			// aapt resource value: 0x7f0b0036
+			public const int LocationInput = 2131427382;
+			
+			// aapt resource value: 0x7f0b0037
+			public const int LocationList = 2131427383;
+			
+			// aapt resource value: 0x7f0b0038
+			public const int LocationName = 2131427384;
+			
+			// aapt resource value: 0x7f0b0039
+			public const int locations_tab = 2131427385;
+			
+			// aapt resource value: 0x7f0b003a
+			public const int LogoutButton = 2131427386;
+			
+			// aapt resource value: 0x7f0b003b
+			public const int mainTitle = 2131427387;
+			
+			// aapt resource value: 0x7f0b003c
+			public const int map = 2131427388;
+			
+			// aapt resource value: 0x7f0b003d
+			public const int Message = 2131427389;
+			
+			// aapt resource value: 0x7f0b003e
+			public const int MonthInput = 2131427390;
+			
+			// aapt resource value: 0x7f0b003f
+			public const int NoTransactionLayout = 2131427391;
+			
+			// aapt resource value: 0x7f0b0040
+			public const int OffersButton = 2131427392;
+			
+			// aapt resource value: 0x7f0b0041
+			public const int PersonalInfo1 = 2131427393;
+			
+			// aapt resource value: 0x7f0b0042
+			public const int PersonalInfo2 = 2131427394;
+			
+			// aapt resource value: 0x7f0b0043
+			public const int phoneCheckbox = 2131427395;
+			
+			// aapt resource value: 0x7f0b0044
+			public const int phoneCheckBoxText = 2131427396;
+			
+			// aapt resource value: 0x7f0b0045
+			public const int PhoneInput = 2131427397;
+			
+			// aapt resource value: 0x7f0b0046
+			public const int PhoneLabel = 2131427398;
+			
+			// aapt resource value: 0x7f0b0047
+			public const int PhoneNumber = 2131427399;
+			
+			// aapt resource value: 0x7f0b0048
+			public const int PinLabel = 2131427400;
+			
+			// aapt resource value: 0x7f0b0049
+			public const int PinNumber = 2131427401;
+			
+			// aapt resource value: 0x7f0b004a
+			public const int PinNumberInput = 2131427402;
+			
+			// aapt resource value: 0x7f0b004b
+			public const int Pins = 2131427403;
+			
+			// aapt resource value: 0x7f0b004c
+			public const int pointsLabelBanner = 2131427404;
+			
+			// aapt resource value: 0x7f0b004d
+			public const int PokerLink = 2131427405;
+			
+			// aapt resource value: 0x7f0b004e
+			public const int PrefixInput = 2131427406;
+			
+			// aapt resource value: 0x7f0b004f
+			public const int profile_tab = 2131427407;
+			
+			// aapt resource value: 0x7f0b0050
+			public const int ReenterPinLabel = 2131427408;
+			
+			// aapt resource value: 0x7f0b0051
+			public const int ReEnterPinNumberInput = 2131427409;
+			
+			// aapt resource value: 0x7f0b0052
+			public const int RequiredFieldsText = 2131427410;
+			
+			// aapt resource value: 0x7f0b0053
+			public const int RotateButton = 2131427411;
+			
+			// aapt resource value: 0x7f0b0054
+			public const int SearchButton = 2131427412;
+			
+			// aapt resource value: 0x7f0b0055
+			public const int SecondQuestionSpinner = 2131427413;
+			
+			// aapt resource value: 0x7f0b0056
+			public const int SecondSecurityQuestionAnswerInput = 2131427414;
+			
+			// aapt resource value: 0x7f0b0057
+			public const int SecondSecurityQuestionLabel = 2131427415;
+			
+			// aapt resource value: 0x7f0b0058
+			public const int SecurityQuestionAnswerInput = 2131427416;
+			
+			// aapt resource value: 0x7f0b0059
+			public const int SecurityQuestions = 2131427417;
+			
+			// aapt resource value: 0x7f0b005a
+			public const int SettingsButton = 2131427418;
+			
+			// aapt resource value: 0x7f0b005b
+			public const int SettingsMessageContainer = 2131427419;
+			
+			// aapt resource value: 0x7f0b005c
+			public const int StateInput = 2131427420;
+			
+			// aapt resource value: 0x7f0b005d
+			public const int StateLabel = 2131427421;
+			
+			// aapt resource value: 0x7f0b005e
+			public const int SubmitButton = 2131427422;
+			
+			// aapt resource value: 0x7f0b005f
+			public const int SwitchMapButton = 2131427423;
+			
+			// aapt resource value: 0x7f0b0060
+			public const int tab_icon = 2131427424;
+			
+			// aapt resource value: 0x7f0b0061
+			public const int tabs = 2131427425;
+			
+			// aapt resource value: 0x7f0b0062
+			public const int terms_tab = 2131427426;
+			
+			// aapt resource value: 0x7f0b0063
+			public const int TextContainer = 2131427427;
+			
+			// aapt resource value: 0x7f0b0064
+			public const int title = 2131427428;
+			
+			// aapt resource value: 0x7f0b0065
+			public const int tobaccoCheckbox = 2131427429;
+			
+			// aapt resource value: 0x7f0b0066
+			public const int tobaccoCheckBoxText = 2131427430;
+			
+			// aapt resource value: 0x7f0b0067
+			public const int TobaccoLayout = 2131427431;
+			
+			// aapt resource value: 0x7f0b0068
+			public const int toolbar = 2131427432;
+			
+			// aapt resource value: 0x7f0b0069
+			public const int TotalPoints = 2131427433;
+			
+			// aapt resource value: 0x7f0b006a
+			public const int TransactionAddress = 2131427434;
+			
+			// aapt resource value: 0x7f0b006b
+			public const int TransactionDate = 2131427435;
+			
+			// aapt resource value: 0x7f0b006c
+			public const int TransactionPhone = 2131427436;
+			
+			// aapt resource value: 0x7f0b006d
+			public const int TransactionPoints = 2131427437;
+			
+			// aapt resource value: 0x7f0b006e
+			public const int TransactionTime = 2131427438;
+			
+			// aapt resource value: 0x7f0b006f
+			public const int TransactionTitle = 2131427439;
+			
+			// aapt resource value: 0x7f0b0070
+			public const int webview = 2131427440;
+			
+			// aapt resource value: 0x7f0b0071
+			public const int YearInput = 2131427441;
+			
+			// aapt resource value: 0x7f0b0072
+			public const int YourCardButton = 2131427442;
+			
+			// aapt resource value: 0x7f0b0073
+			public const int ZipInput = 2131427443;
+			
+			static Id() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			private Id() {
+			}
+		}
+		public partial class Integer {
+			// aapt resource value: 0x7f0c0000
+			public const int games_banner_font_size_droidphone = 2131492864;
+			
+			// aapt resource value: 0x7f0c0001
+			public const int games_banner_font_size_droidtab = 2131492865;
+			
+			// aapt resource value: 0x7f0c0002
+			public const int games_banner_fullscreen = 2131492866;
+			
+			// aapt resource value: 0x7f0c0003
+			public const int main_banner_fullscreen = 2131492867;
+			
+			// aapt resource value: 0x7f0c0004
+			public const int tab_banner_font_size_droidphone = 2131492868;
+			
+			// aapt resource value: 0x7f0c0005
+			public const int tab_banner_font_size_droidtab = 2131492869;
+			
+			// aapt resource value: 0x7f0c0006
+			public const int tab_banner_fullscreen = 2131492870;
+			
+			static Integer() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			private Integer() {
+			}
+		}
+		public partial class Layout {
+			// aapt resource value: 0x7f0e0000
+			public const int ActivationCodeEntry = 2131623936;
+			
+			// aapt resource value: 0x7f0e0001
+			public const int CardActivity = 2131623937;
+			
+			// aapt resource value: 0x7f0e0002
+			public const int CardEntry = 2131623938;
+			
+			// aapt resource value: 0x7f0e0003
+			public const int Dashboard = 2131623939;
+			
+			// aapt resource value: 0x7f0e0004
+			public const int DecoratedWebActivity = 2131623940;
+			
+			// aapt resource value: 0x7f0e0005
+			public const int FullWebActivity = 2131623941;
+			
+			// aapt resource value: 0x7f0e0006
+			public const int GamesStatus = 2131623942;
+			
+			// aapt resource value: 0x7f0e0007
+			public const int HtmlFragment = 2131623943;
+			
+			// aapt resource value: 0x7f0e0008
+			public const int KickbackTab = 2131623944;
+			
+			// aapt resource value: 0x7f0e0009
+			public const int Locations = 2131623945;
+			
+			// aapt resource value: 0x7f0e000a
+			public const int LocationTableRowView = 2131623946;
+			
+			// aapt resource value: 0x7f0e000b
+			public const int Login = 2131623947;
+			
+			// aapt resource value: 0x7f0e000c
+			public const int MultiLineSpinnerItem = 2131623948;
+			
+			// aapt resource value: 0x7f0e000d
+			public const int MultiLineSpinnerItemNotSelected = 2131623949;
+			
+			// aapt resource value: 0x7f0e000e
+			public const int NoTransactions = 2131623950;
+			
+			// aapt resource value: 0x7f0e000f
+			public const int PersonalInfo = 2131623951;
+			
+			// aapt resource value: 0x7f0e0010
+			public const int Profile = 2131623952;
+			
+			// aapt resource value: 0x7f0e0011
+			public const int ProfileHeader = 2131623953;
+			
+			// aapt resource value: 0x7f0e0012
+			public const int Security = 2131623954;
+			
+			// aapt resource value: 0x7f0e0013
+			public const int SpinnerView = 2131623955;
+			
+			// aapt resource value: 0x7f0e0014
+			public const int TextInputDialog = 2131623956;
+			
+			// aapt resource value: 0x7f0e0015
+			public const int TransactionTableRowView = 2131623957;
+			
+			static Layout() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			private Layout() {
+			}
+		}
 		public partial class String {
 			// aapt resource value: 0x7f120002
 			public const int abc_action_bar_home_description = 2131689474;
@@ -1018,6 +1584,37 @@ namespace SkinningTemplate {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			private String() {
+			}
+		}
+		public partial class Style {
+			// aapt resource value: 0x7f130000
+			public const int AlertDialogTheme = 2131951616;
+			
+			// aapt resource value: 0x7f130001
+			public const int KickbackTheme_CustomFont = 2131951617;
+			
+			static Style() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			private Style() {
+			}
+		}
+		public partial class Styleable {
+			// aapt resource value: { 0x7f040001,0x7f040002 }
+			public static int[] WebButton = new int[] {
+					2130968577,
+					2130968578};
+			
+			// aapt resource value: 0
+			public const int WebButton_url = 0;
+			
+			// aapt resource value: 1
+			public const int WebButton_url_title = 1;
+			
+			static Styleable() {
+				Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			private Styleable() {
 			}
 		}
 	}

@@ -27,7 +27,7 @@ namespace Stubs
 		public static int SmallestWidthDp { get; set; }
 
 		/// <summary>Places the geocoder knows, by name.</summary>
-		public static Dictionary<string, (double Latitude, double Longitude)> Places { get; set; } = new Dictionary<string, (double Latitude, double Longitude)>(StringComparer.OrdinalIgnoreCase);
+		public static Dictionary<string, (double Latitude, double Longitude, string Country)> Places { get; set; } = new Dictionary<string, (double Latitude, double Longitude, string Country)>(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>The folder used as the device's local storage.</summary>
 		public static string LocalStorage { get; set; } = Path.Combine(Path.GetTempPath(), "stub-device", "local");
@@ -62,7 +62,7 @@ namespace Stubs
 				SmallestWidthDp = screen.GetProperty("smallestWidthDp").GetInt32();
 				foreach (var place in root.GetProperty("places").EnumerateObject())
 				{
-					Places[place.Name] = (place.Value.GetProperty("latitude").GetDouble(), place.Value.GetProperty("longitude").GetDouble());
+					Places[place.Name] = (place.Value.GetProperty("latitude").GetDouble(), place.Value.GetProperty("longitude").GetDouble(), place.Value.GetProperty("country").GetString());
 				}
 			}
 		}

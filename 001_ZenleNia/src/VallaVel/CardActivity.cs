@@ -11,14 +11,10 @@ using Android.Widget;
 using ZenleNia;
 
 using VallaVel.Util;
-using VallaVel.Views;
 using ZenleNia.Configuration.Settings;
-using ZenleNia.Util;
-using VallaVel.CustomElements;
 using Android.Graphics;
 using Xamarin.Forms.Platform.Android;
 using Android.Text.Style;
-using Kickback.IdCheckSdk;
 using Android.Content.Res;
 
 namespace VallaVel
@@ -68,7 +64,7 @@ namespace VallaVel
 
         private void _barcode_Click(object sender, EventArgs e)
         {
-            _barcode.FlipToBack();
+            _barcode.Side = BarcodeView.SideType.Back;
         }
     }
 }

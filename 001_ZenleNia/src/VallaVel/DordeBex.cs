@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using ZenleNia;
 using ZenleNia.Configuration.Settings;
-using VallaVel.CustomElements;
 using VallaVel.Util;
 using Plugin.Permissions;
 using TinyIoC;

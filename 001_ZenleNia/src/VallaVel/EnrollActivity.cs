@@ -14,8 +14,6 @@ using VallaVel.Util;
 using Android.Views.InputMethods;
 using Android.Support.V4.Content;
 using System.Linq;
-using ZenleNia.Util;
-using VallaVel.Views;
 
 namespace VallaVel
 {

@@ -12,7 +12,6 @@ using ZenleNia.Configuration.Settings;
 using ZenleNia.Logging;
 using VallaVel.Util;
 using System;
-using VallaVel.Views;
 
 namespace VallaVel
 {

@@ -10,6 +10,7 @@ using Android.Support.V4.App;
 using Android.Webkit;
 using Android.Graphics;
 using VallaVel.Util;
+using ZenleNia;
 
 namespace VallaVel
 {    

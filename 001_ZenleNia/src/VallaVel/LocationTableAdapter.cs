@@ -5,7 +5,6 @@ using Android.Support.V4.Content;
 using Android.Views;
 using Android.Widget;
 
-using com.refractored.monodroidtoolkit;
 
 using ZenleNia;
 
@@ -55,7 +54,7 @@ namespace VallaVel
                 view.FindViewById(Resource.Id.DirectionsButton).Click += (sender, e) => {
                     var tapped = locations[(int)((View)sender).Tag];
                     string url = $"https://maps.google.com/maps?daddr={tapped.Latitude},{tapped.Longitude}"; 
-                    var webIntent = Route.CreateRoute(context, type: "web");
+                    var webIntent = Route.CreateRoute(context, "web");
                     webIntent.PutExtra(WebActivity.TITLE, context.GetString(Resource.String.web_directions_title));
                     webIntent.PutExtra(WebActivity.URL, url);
                     context.StartActivity(webIntent); };

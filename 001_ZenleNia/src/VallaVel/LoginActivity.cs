@@ -8,7 +8,6 @@ using Android.Widget;
 using ZenleNia;
 using VallaVel.Util;
 using ZenleNia.Logging;
-using VallaVel.Common;
 using KickbackValidations;
 
 namespace VallaVel
@@ -91,7 +90,7 @@ namespace VallaVel
 
                 AlertDialog.Builder builder = new AlertDialog.Builder(this, Resource.Style.AlertDialogTheme);
 
-                if (response.StatusCode != ResponseStatusCode.Success)
+                if (response.StatusCode != KickbackStatusCode.Success)
                 {
                     // unable to send link
                     builder.SetTitle("Unable to send reset password link.");

@@ -6,7 +6,6 @@ using Android.Widget;
 using ZenleNia;
 using VallaVel.Util;
 using ZenleNia.Logging;
-using VallaVel.Common;
 using KickbackValidations;
 
 namespace VallaVel

@@ -5,7 +5,6 @@ using Android.Support.V4.Content;
 using Android.Views;
 using Android.Widget;
 
-using com.refractored.monodroidtoolkit;
 
 using ZenleNia;
 using Android.Support.V7.Widget;

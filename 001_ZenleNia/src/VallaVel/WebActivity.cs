@@ -2,17 +2,16 @@ using System;
 using Android.App;
 using Android.Content;
 using Android.Webkit;
+using Android.Views;
 using ZenleNia;
 using Android.Net;
 using Android.OS;
 using Android.Util;
 using VallaVel.Util;
-using com.refractored.monodroidtoolkit;
 using Plugin.Settings.Abstractions;
 using Plugin.Settings;
 using Plugin.CurrentActivity;
 using Android.Graphics;
-using Android.Support.V7.App;
 using Android.Support.V7.Widget;
 using Android.Support.V7.Widget.Helper;
 

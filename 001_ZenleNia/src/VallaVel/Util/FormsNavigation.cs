@@ -42,6 +42,7 @@ namespace VallaVel.Util
             MessagingCenter.Subscribe<MainViewModel>(this, "Logout User", LogoutUser);
             MessagingCenter.Subscribe<MainViewModel>(this, "Navigate to Payment Enrollment", NavigateToPaymentEnrollment);
             MessagingCenter.Subscribe<Offer>(this, "Navigate To Offer Locations Map", NavigateToOfferLocationsMap);
+            MessagingCenter.Subscribe<MainViewModel>(this, "Navigate To Your Points", NavigateToYourPoints);
         }
 
         #region Navigation Methods
@@ -90,6 +91,11 @@ namespace VallaVel.Util
             // The offer crosses to FormsActivity as a JSON string in the intent extra.
             offersPage.PutExtra("dataObject", JsonConvert.SerializeObject(offer));
             Fragment.StartActivity(offersPage);
+        }
+
+        public void NavigateToYourPoints(MainViewModel viewModel)
+        {
+            Fragment.StartActivity(new Intent(Fragment.Context, typeof(ProfileActivity)));
         }
 
         public void NavigateToSettings(MainViewModel viewModel)
