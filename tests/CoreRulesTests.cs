@@ -83,6 +83,32 @@ namespace Tests
         }
 
         [Fact]
+        public void OfferDatesAndImagesFollowTheirRules()
+        {
+            TestApp.InitForms();
+            var offer = Newtonsoft.Json.JsonConvert.DeserializeObject<Offer>(
+                "{\"description\":\"Coffee\",\"display_date\":\"2024-01-05\",\"end_date\":\"soon\",\"enabled\":1,\"image_url\":\"a.png\",\"trigger_id\":\"T1\"," +
+                "\"offered_at\":[{\"Main St\":{\"Latitude\":40.1,\"Longitude\":-83.2}}]}");
+
+            Assert.Equal(("Coffee", "T1", true), (offer.Description, offer.TriggerId, offer.Enabled));
+            Assert.Equal(new DateTime(2024, 1, 5), offer.DisplayDate);
+            Assert.Equal(DateTime.MinValue, offer.EndDate);
+            Assert.Equal("Expires: N/A", offer.ExpirationDate);
+            Assert.Equal(40.1, offer.OfferedAt[0]["Main St"].Latitude);
+            Assert.Equal("https://media.example/a.png", offer.ImageUrl);
+
+            offer.end_date = "2025-03-01";
+            Assert.Equal("Expires: 03-01-2025", offer.ExpirationDate);
+            foreach (var (url, expected) in new[] { ("", "card_entry_logo.png"), ("images/", "card_entry_logo.png"), ("https://x.example/b.png", "https://x.example/b.png") })
+            {
+                offer.ImageUrl = url;
+                Assert.Equal(expected, offer.ImageUrl);
+            }
+            offer.enabled = 2;
+            Assert.False(offer.Enabled);
+        }
+
+        [Fact]
         public void QuestionEnabledOnlyForOne()
         {
             Assert.True(new Question { enabled = "1" }.Enabled);

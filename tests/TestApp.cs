@@ -57,6 +57,18 @@ namespace Tests
             container.Register<IDateTimeUtil>(new InvariantDateTimeUtil());
         }
 
+        /// <summary>
+        /// Forms on the Android stand-in's platform services, with an application and a main page.
+        /// </summary>
+        public static void InitForms()
+        {
+            Xamarin.Forms.Forms.Init(null, null);
+            if (Xamarin.Forms.Application.Current == null)
+            {
+                Xamarin.Forms.Application.Current = new Xamarin.Forms.Application { MainPage = new Xamarin.Forms.ContentPage() };
+            }
+        }
+
         public class MemoryFiles : Dictionary<string, string>, IResourceFile
         {
             public bool Exists(string path) => ContainsKey(path);
