@@ -39,6 +39,8 @@ namespace Tests
             Files["strings.xml"] = "<resources>" +
                 "<string name=\"profile_transaction_point\">point</string>" +
                 "<string name=\"profile_transaction_points\">points</string>" +
+                "<string name=\"special_offers_tobacco_provider\">TobaccoRewards</string>" +
+                "<string name=\"special_offers_tobacco_title\">Tobacco rewards</string>" +
                 "</resources>";
             Files["colors.xml"] = "<resources><color name=\"transaction_table_row_textcolor\">#000000</color></resources>";
 
@@ -55,6 +57,7 @@ namespace Tests
             container.Register<IStringManager>(strings);
             container.Register<IColorManager>(colors);
             container.Register<IDateTimeUtil>(new InvariantDateTimeUtil());
+            container.Register<IScale>(new UnitScale());
         }
 
         /// <summary>
@@ -81,6 +84,11 @@ namespace Tests
             public string ConvertToDeviceShortDateFormat(DateTime dateTime) => dateTime.ToString("yyyy-MM-dd");
 
             public string ConvertToDeviceTimeFormat(DateTime dateTime) => dateTime.ToString("HH:mm");
+        }
+
+        class UnitScale : IScale
+        {
+            public double GetScale() => 1;
         }
 
         class QuietLogger : ISimpleLogger
