@@ -65,6 +65,48 @@ namespace Xamarin.Forms
 			}
 		}
 
+		class FolderStore : IIsolatedStorageFile
+		{
+			readonly string root;
+
+			internal FolderStore(string root)
+			{
+				this.root = root;
+				System.IO.Directory.CreateDirectory(root);
+			}
+
+			public Task CreateDirectoryAsync(string path)
+			{
+				System.IO.Directory.CreateDirectory(System.IO.Path.Combine(root, path));
+				return Task.CompletedTask;
+			}
+
+			public Task<bool> GetDirectoryExistsAsync(string path)
+			{
+				return Task.FromResult(System.IO.Directory.Exists(System.IO.Path.Combine(root, path)));
+			}
+
+			public Task<bool> GetFileExistsAsync(string path)
+			{
+				return Task.FromResult(System.IO.File.Exists(System.IO.Path.Combine(root, path)));
+			}
+
+			public Task<DateTimeOffset> GetLastWriteTimeAsync(string path)
+			{
+				return Task.FromResult(new DateTimeOffset(System.IO.File.GetLastWriteTimeUtc(System.IO.Path.Combine(root, path))));
+			}
+
+			public Task<System.IO.Stream> OpenFileAsync(string path, System.IO.FileMode mode, System.IO.FileAccess access)
+			{
+				return OpenFileAsync(path, mode, access, System.IO.FileShare.Read);
+			}
+
+			public Task<System.IO.Stream> OpenFileAsync(string path, System.IO.FileMode mode, System.IO.FileAccess access, System.IO.FileShare share)
+			{
+				return Task.FromResult<System.IO.Stream>(new System.IO.FileStream(System.IO.Path.Combine(root, path), mode, access, share));
+			}
+		}
+
 		class AndroidPlatformServices : IPlatformServices
 		{
 			static readonly HttpClient http = new HttpClient();
@@ -125,9 +167,10 @@ namespace Xamarin.Forms
 				return http.GetStreamAsync(uri, cancellationToken);
 			}
 
+			/// <summary>The app's own store (the image cache lives in it): a folder beside the local storage.</summary>
 			public IIsolatedStorageFile GetUserStoreForApplication()
 			{
-				throw new NotSupportedException("No image cache: nothing is drawn here.");
+				return new FolderStore(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(DeviceSettings.LocalStorage), "store"));
 			}
 
 			public void OpenUriAction(Uri uri)

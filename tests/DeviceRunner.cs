@@ -1,0 +1,51 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs the device program (stubs/Device, built beside this project's output) as a process of
+    /// its own, since the app keeps static state: one start a run. The runs of one runner share a
+    /// temp folder (TMPDIR), so what the app saved in one run is there at the next start.
+    /// </summary>
+    public class DeviceRunner
+    {
+        /// <summary>The device's temp folder: its local storage and home (preferences) live here.</summary>
+        public string Folder { get; } = Directory.CreateTempSubdirectory("device-").FullName;
+
+        /// <summary>A device settings file for DEVICE_JSON; stubs/device.json when null.</summary>
+        public string DeviceJson { get; set; }
+
+        /// <summary>Starts the device, types the commands one a line, then quit; returns all it printed.</summary>
+        public string Run(params string[] commands)
+        {
+            var output = new DirectoryInfo(Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory));
+            string repository = output.Parent.Parent.Parent.Parent.FullName;
+            var start = new ProcessStartInfo("dotnet")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            start.ArgumentList.Add(Path.Combine(repository, "stubs", "Device", "bin", output.Parent.Name, output.Name, "Device.dll"));
+            start.Environment["TMPDIR"] = Folder;
+            if (DeviceJson != null)
+            {
+                start.Environment["DEVICE_JSON"] = DeviceJson;
+            }
+            using (var device = Process.Start(start))
+            {
+                var stdout = device.StandardOutput.ReadToEndAsync();
+                var stderr = device.StandardError.ReadToEndAsync();
+                device.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
+                device.StandardInput.Close();
+                if (!device.WaitForExit(120000))
+                {
+                    device.Kill();
+                }
+                return stdout.Result + stderr.Result;
+            }
+        }
+    }
+}
