@@ -125,7 +125,8 @@ namespace Stubs.Device
 					return;
 				case Spinner spinner:
 					var selected = Texts(spinner.SelectedView);
-					tree.Add(depth, head + " " + string.Join(" | ", selected.Select(Quote)) + " (position " + spinner.SelectedItemPosition + " of " + (spinner.Adapter?.Count ?? 0) + ")", view, name, selected.ToArray());
+					string mark = spinner.SelectedView is TextView shown ? Error(shown) : null;
+					tree.Add(depth, head + " " + string.Join(" | ", selected.Select(Quote)) + " (position " + spinner.SelectedItemPosition + " of " + (spinner.Adapter?.Count ?? 0) + ")" + (mark == null ? "" : " error " + Quote(mark)), view, name, selected.ToArray());
 					return;
 				case ListView list:
 					int rows = list.Adapter?.Count ?? 0;
