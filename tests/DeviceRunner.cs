@@ -17,18 +17,29 @@ namespace Tests
         /// <summary>A device settings file for DEVICE_JSON; stubs/device.json when null.</summary>
         public string DeviceJson { get; set; }
 
+        /// <summary>Where the device program (Device.dll, the app beside it) is built.</summary>
+        public static string BuiltFolder
+        {
+            get
+            {
+                var output = new DirectoryInfo(Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory));
+                return Path.Combine(output.Parent.Parent.Parent.Parent.FullName, "stubs", "Device", "bin", output.Parent.Name, output.Name);
+            }
+        }
+
+        /// <summary>The folder Device.dll is run from; BuiltFolder when null.</summary>
+        public string DeviceFolder { get; set; }
+
         /// <summary>Starts the device, types the commands one a line, then quit; returns all it printed.</summary>
         public string Run(params string[] commands)
         {
-            var output = new DirectoryInfo(Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory));
-            string repository = output.Parent.Parent.Parent.Parent.FullName;
             var start = new ProcessStartInfo("dotnet")
             {
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
             };
-            start.ArgumentList.Add(Path.Combine(repository, "stubs", "Device", "bin", output.Parent.Name, output.Name, "Device.dll"));
+            start.ArgumentList.Add(Path.Combine(DeviceFolder ?? BuiltFolder, "Device.dll"));
             start.Environment["TMPDIR"] = Folder;
             if (DeviceJson != null)
             {

@@ -327,7 +327,7 @@ namespace ZXing.Mobile
 		{
 			public global::Android.Graphics.Bitmap Render(ZXing.Common.BitMatrix matrix, ZXing.BarcodeFormat format, string content)
 			{
-				return new global::Android.Graphics.Bitmap(matrix.Width, matrix.Height);
+				return new global::Android.Graphics.Bitmap(matrix.Width, matrix.Height) { Name = format + " " + content };
 			}
 
 			public global::Android.Graphics.Bitmap Render(ZXing.Common.BitMatrix matrix, ZXing.BarcodeFormat format, string content, ZXing.Common.EncodingOptions options)

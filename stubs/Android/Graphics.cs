@@ -1,5 +1,6 @@
 // Stand-in for the Android host (Mono.Android, not served here): text and graphics types. Nothing
-// is drawn: a canvas keeps the text drawn on it, a bitmap its size, a drawable its resource.
+// is drawn: a canvas keeps the text and named images drawn on it, a bitmap its size (and the
+// name of what it shows), a drawable its resource.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -270,11 +271,13 @@ namespace Android.Graphics
 
 		public int Width { get; }
 		public int Height { get; }
+		/// <summary>What it shows: its drawable's name, or a barcode's format and content.</summary>
+		internal string Name { get; set; }
 
 		public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter)
 		{
 			bool quarterTurn = System.Math.Abs(m.Degrees % 180) == 90;
-			return quarterTurn ? new Bitmap(height, width) : new Bitmap(width, height);
+			return quarterTurn ? new Bitmap(height, width) { Name = source.Name } : new Bitmap(width, height) { Name = source.Name };
 		}
 	}
 
@@ -295,7 +298,7 @@ namespace Android.Graphics
 			{
 				stream.Read(header, 0, header.Length);
 			}
-			return new Bitmap(BigEndian(header, 16), BigEndian(header, 20));
+			return new Bitmap(BigEndian(header, 16), BigEndian(header, 20)) { Name = name };
 		}
 
 		static int BigEndian(byte[] bytes, int at)
@@ -304,7 +307,7 @@ namespace Android.Graphics
 		}
 	}
 
-	/// <summary>Keeps the text drawn on it, in order.</summary>
+	/// <summary>Keeps the text and the named images drawn on it, in order.</summary>
 	public class Canvas : Java.Lang.Object
 	{
 		public List<string> Texts { get; } = new List<string>();
@@ -324,10 +327,15 @@ namespace Android.Graphics
 
 		public void DrawBitmap(Bitmap bitmap, Rect src, RectF dst, Paint paint)
 		{
+			DrawBitmap(bitmap, dst.Left, dst.Top, paint);
 		}
 
 		public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint)
 		{
+			if (bitmap.Name != null)
+			{
+				Texts.Add("image " + bitmap.Name);
+			}
 		}
 
 		public int Save()

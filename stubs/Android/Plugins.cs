@@ -1,7 +1,10 @@
 // Stand-in for the Android parts of Plugin.CurrentActivity, Plugin.Permissions and Firebase
 // (Xamarin.Firebase.Iid), not served here: the activity in front, the permission results an
-// activity hands on, and the device's Firebase instance id and token.
+// activity hands on, and the device's Firebase instance id and token, which it hands to the app's
+// instance id services when it makes one.
 using System;
+using System.Linq;
+using System.Reflection;
 using Android.App;
 using Android.OS;
 
@@ -83,11 +86,17 @@ namespace Firebase.Iid
 	{
 		static readonly Lazy<FirebaseInstanceId> instance = new Lazy<FirebaseInstanceId>(() => new FirebaseInstanceId());
 
-		/// <summary>A token of 152 URL-safe characters, made once for this app's run.</summary>
+		/// <summary>
+		/// A token of 152 URL-safe characters, made once for this app's run; as Firebase does with
+		/// a new token, each service of the app with an INSTANCE_ID_EVENT filter is then told.
+		/// </summary>
 		readonly Lazy<string> token = new Lazy<string>(() =>
 		{
 			var bytes = new byte[114];
 			System.Security.Cryptography.RandomNumberGenerator.Fill(bytes);
+			Host.Post(() => Host.App.GetTypes()
+				.Where(t => t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains("com.google.firebase.INSTANCE_ID_EVENT")))
+				.ToList().ForEach(t => ((FirebaseInstanceIdService)Activator.CreateInstance(t)).OnTokenRefresh()));
 			return Convert.ToBase64String(bytes).Replace('+', '-').Replace('/', '_');
 		});
 

@@ -331,7 +331,7 @@ namespace Android.Views
 	}
 
 	/// <summary>
-	/// Builds a view tree from Resources/layout/{name}.xml, the name being that of the
+	/// Builds a view tree from Resources/layout*/{name}.xml, the name being that of the
 	/// Resource.Layout constant: an element names an Android view by its short name, or any view
 	/// by its full (or Java) class name, and is made through its (Context, IAttributeSet)
 	/// constructor.
@@ -366,9 +366,17 @@ namespace Android.Views
 			return view;
 		}
 
+		/// <summary>
+		/// The file the screen picks: Resources/layout-sw{N}dp-land/ when the screen is in landscape
+		/// and at least N dp wide at its smallest and the folder has the layout, else layout/.
+		/// </summary>
 		static XElement Load(string name)
 		{
-			return XDocument.Load(System.IO.Path.Combine(Host.AppDirectory, "Resources", "layout", name + ".xml")).Root;
+			string resources = System.IO.Path.Combine(Host.AppDirectory, "Resources");
+			string file = Directory.GetDirectories(resources, "layout-sw*dp-land")
+				.Where(d => Host.ScreenWidth > Host.ScreenHeight && Stubs.DeviceSettings.SmallestWidthDp >= int.Parse(Regex.Match(System.IO.Path.GetFileName(d), "\\d+").Value))
+				.Select(d => System.IO.Path.Combine(d, name + ".xml")).FirstOrDefault(File.Exists);
+			return XDocument.Load(file ?? System.IO.Path.Combine(resources, "layout", name + ".xml")).Root;
 		}
 
 		View Build(XElement element)

@@ -18,7 +18,7 @@ namespace Stubs.Device
 	/// <summary>
 	/// One phone with the app on it. The app keeps static state, so start one phone a process.
 	/// Commands: type ID TEXT, tap ID|TEXT, key ID done|search, select ID POSITION|TEXT,
-	/// item ID ROW, dialog BUTTON-TEXT, tab TITLE, back, screen.
+	/// item ID ROW, dialog BUTTON-TEXT, tab TITLE, pull ID, back, screen.
 	/// </summary>
 	public partial class Phone
 	{
@@ -60,6 +60,7 @@ namespace Stubs.Device
 					case "item": int row = int.Parse(value); Run(() => Item(Find(id), row)); break;
 					case "dialog": Run(() => Press(rest)); break;
 					case "tab": Run(() => Tab(rest)); break;
+					case "pull": Run(() => Pull(Find(rest))); break;
 					case "back": Run(Host.Back); break;
 					case "screen": Look(); break;
 					default: throw new NotOnScreenException("unknown command: " + command);
@@ -198,6 +199,16 @@ namespace Stubs.Device
 			{
 				throw new NotOnScreenException("no row " + row);
 			}
+		}
+
+		/// <summary>A swipe down on a list that refreshes when pulled.</summary>
+		static void Pull(object target)
+		{
+			if (!(target is XF.ListView list) || !list.IsPullToRefreshEnabled)
+			{
+				throw new NotOnScreenException("nothing to pull");
+			}
+			list.BeginRefresh();
 		}
 
 		void Press(string text)

@@ -8,6 +8,8 @@ namespace Stubs.Device
 	{
 		public static void Main(string[] args)
 		{
+			// The app's log (logcat) goes to standard error, apart from the screen.
+			System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.TextWriterTraceListener(Console.Error));
 			var phone = new Phone();
 			phone.Start();
 			Console.WriteLine(phone.Screen());

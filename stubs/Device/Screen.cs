@@ -174,7 +174,7 @@ namespace Stubs.Device
 					tree.Targets.AddRange(inner.Targets);
 					return;
 			}
-			if (drawn.Count > 0)
+			if (drawn.Count > 0 || view is ImageButton)
 			{
 				tree.Add(depth, head, view, name, drawn.ToArray());
 			}

@@ -16,8 +16,26 @@ namespace Stubs
 		/// <summary>The answer the user gives to a location permission request.</summary>
 		public static bool GrantLocationPermission { get; set; }
 
-		/// <summary>Whether the app holds the location permission now; a granted request sets it.</summary>
-		public static bool LocationPermissionGranted { get; set; }
+		/// <summary>
+		/// Whether the app holds the location permission now; a granted request sets it and, as on
+		/// Android, the app still holds it at its next start (a file in the local storage).
+		/// </summary>
+		public static bool LocationPermissionGranted
+		{
+			get { return File.Exists(Path.Combine(LocalStorage, "location-permission")); }
+			set
+			{
+				Directory.CreateDirectory(LocalStorage);
+				if (value)
+				{
+					File.WriteAllText(Path.Combine(LocalStorage, "location-permission"), "granted");
+				}
+				else
+				{
+					File.Delete(Path.Combine(LocalStorage, "location-permission"));
+				}
+			}
+		}
 
 		public static int ScreenWidthPixels { get; set; }
 		public static int ScreenHeightPixels { get; set; }

@@ -348,6 +348,7 @@ namespace ZenleNia
 
                     return;
                 }
+                status = await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Location);
             }
 
             if (showProgressHud)
