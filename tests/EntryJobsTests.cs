@@ -72,12 +72,23 @@ namespace Tests
         public void DemoCardsWorkWithoutTheService()
         {
             string output = new DeviceRunner().Run(
-                "type CardNumber 0000000000000001", "tap DoneButton", "screen", "back",
+                "type CardNumber 0000000000000001", "tap DoneButton", "screen", "dialog OK", "back",
                 "type CardNumber 0000000000000002", "tap DoneButton", "screen",
                 "type PinNumber 1111", "type LastName Demo", "tap ButtonLogin", "screen");
 
             Shows(output, "EnrollActivity", "> back", "LoginActivity");
             Assert.Contains("DashboardActivity", Last(output));
+        }
+
+        [Fact]
+        public void UnreachableServiceShowsTheNetworkErrorAlert()
+        {
+            string output = new DeviceRunner().Run(
+                "type CardNumber 7001230000000159", "tap DoneButton", "screen", "dialog OK");
+
+            Shows(output, "> screen", "dialog \"Network error\"",
+                "The service could not be reached. Please check your connection and try again.", "buttons: [OK]");
+            Assert.DoesNotContain("Network error", Last(output));
         }
 
         [Fact]
