@@ -70,7 +70,7 @@ namespace Tests
             var colors = Load<FormsColorManager>("<color name=\"short\">#F00</color><color name=\"rgb\">#00FF00</color><color name=\"argb\">#800000FF</color>",
                 (m, p, f) => m.AddColorFile(p, f));
 
-            Assert.Equal(16 * 15 / 255.0, colors["short"].R, 3);
+            Assert.Equal(1, colors["short"].R, 3);
             Assert.Equal(1, colors["rgb"].G, 3);
             Assert.Equal(128 / 255.0, colors["argb"].A, 3);
             Assert.Equal(1, colors["argb"].B, 3);

@@ -112,7 +112,7 @@ namespace Tests
 
                 Shows(output, "KickbackPicker \"Distance (miles)\" = \"10\"", "OffersListView #OfferList (3 rows)",
                     "row 0: \"Tobacco Rewards\"", "row 1: \"Double points on coffee\"", "row 2: \"$1 off any car wash\"",
-                    "> item OfferList 1", "\"3 locations\" | \"Find Locations\"",
+                    "> item OfferList 1", "\"Expires: 12-31-2030\" | \"Find Locations\"",
                     "> tap Find Locations", "ListView (2 rows)", "row 0: \"Corner Fuel #101\"", "row 1: \"Corner Fuel #102\"",
                     "> item OfferList 0", "WebView #webview url https://offers.example/tobacco",
                     "> pull OfferList", "= \"5\"", "OffersListView #OfferList (2 rows)");

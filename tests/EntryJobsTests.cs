@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using LoyaltyServer;
+using Newtonsoft.Json;
 using Xunit;
+using ZenleNia;
 
 namespace Tests
 {
@@ -65,6 +69,28 @@ namespace Tests
                     "TextField #CardNumber \"7001-2300-0000-0118-999\"");
                 Assert.Contains("LoginActivity", Last(output));
                 Assert.Contains("EditText #CardNumber \"7001-2300-0000-0118\"", Last(output));
+            }
+        }
+
+        [Fact]
+        public void CardChecksAreCountedAndStopAfterThirtyADay()
+        {
+            using (Service.Start(Url))
+            {
+                var phone = new DeviceRunner();
+                string attempts = Path.Combine(phone.Folder, "stub-device", "local", "cardUsage", "attempts.json");
+                Directory.CreateDirectory(Path.GetDirectoryName(attempts));
+                File.WriteAllText(attempts, "[{\"CardNumber\":\"7001");
+                string output = phone.Run("type CardNumber 7001230000000118", "tap DoneButton");
+
+                Assert.Contains("LoginActivity", Last(output));
+                Assert.Single(JsonConvert.DeserializeObject<List<CardUsageAttempt>>(File.ReadAllText(attempts)));
+
+                File.WriteAllText(attempts, JsonConvert.SerializeObject(Enumerable.Repeat(new CardUsageAttempt { Date = DateTime.Now.AddHours(-1) }, 30)));
+                output = phone.Run("type CardNumber 7001230000000118", "tap DoneButton");
+
+                Assert.Contains("CardEntryActivity", Last(output));
+                Assert.Contains("TextView #Message \"You've tried to use cards more than 30 times today, please try again tomorrow\"", Last(output));
             }
         }
 

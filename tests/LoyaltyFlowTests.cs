@@ -109,6 +109,11 @@ namespace Tests
         [Fact]
         public async Task RegisterAndDispenseIssuesANewCard()
         {
+            FillEnrolment("Dr.");
+            Assert.False(await user.RegisterAndDispense());
+            Assert.Equal(ControllerUiResponse.RegisterAndDispenseFailed, Last.Response);
+            Assert.Equal(UserStates.NotLoggedIn, user.UserState);
+
             FillEnrolment("Mr.");
             Assert.True(await user.RegisterAndDispense());
             Assert.Equal("7001230000000500", user.Cardnumber);
@@ -128,7 +133,7 @@ namespace Tests
 
             user.City = "Kettering";
             user.OptInMobileMessaging = true;
-            await user.TryUpdate();
+            Assert.True(await user.TryUpdate());
             Assert.Equal(ControllerUiResponse.TryUpdateSucceeded, Last.Response);
 
             await user.GetUserAccountInfo();
@@ -171,6 +176,8 @@ namespace Tests
             Assert.False(await user.TryLogin());
             Assert.Equal(ControllerUiResponse.LoginFailed, Last.Response);
             Assert.Equal("Invalid PIN", Last.ErrorMessage);
+            Assert.Null(await user.GetUserAccountInfo());
+            Assert.Equal((ControllerUiResponse.FetchInfoFailed, "Invalid PIN"), (Last.Response, Last.ErrorMessage));
         }
 
         [Fact]

@@ -117,7 +117,7 @@ public class CardUsageAttempt
 					return new List<CardUsageAttempt>();
 				}
 				return ret;
-			} catch (JsonSerializationException) {
+			} catch (JsonException) {
 				return new List<CardUsageAttempt>();
 			}
 		}
@@ -141,7 +141,7 @@ public class CardUsageAttempt
                 }
                 attempts.Add(this);
 			}
-			catch (JsonSerializationException)
+			catch (JsonException)
 			{
 				attempts.Clear();
 				attempts.Add(this);

@@ -5,7 +5,7 @@ namespace ZenleNia
 		InvalidCard = 1,
 		AlreadyEnrolled = 2,
 		Success = 0,
-		Cancelled = 1,
+		Cancelled = 3,
 		FatalError = 4,
 		NotEnrolled = 5
 	}

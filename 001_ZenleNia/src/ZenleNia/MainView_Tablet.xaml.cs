@@ -7,10 +7,10 @@ namespace ZenleNia
     {
         public MainView_Tablet()
         {
-            // The binding context is set before InitializeComponent, so the change override below
-            // first runs before the XAML resources exist.
-            BindingContext = new MainViewModel();
+            // The binding context is set after InitializeComponent, so the change override below
+            // hands it to the XAML resources.
             InitializeComponent();
+            BindingContext = new MainViewModel();
             SetFont();
         }
 

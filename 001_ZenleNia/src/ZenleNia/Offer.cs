@@ -235,12 +235,12 @@ namespace ZenleNia
                     NumLocationsVisible = !isExpanded;
                 }
 
-                // Runs asynchronously and overrides NumLocationsVisible set above. The final value
-                // depends only on the permission, not on the expanded state.
+                // Runs asynchronously: the location count shows only for a collapsed offer and
+                // only with the location permission.
                 CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Location).ContinueWith((Task<PermissionStatus> status) =>
                 {
                     LocationsButtonVisible = status.Result == PermissionStatus.Granted && (Device.Idiom == TargetIdiom.Phone || Device.RuntimePlatform == "Android");
-                    NumLocationsVisible = status.Result == PermissionStatus.Granted;
+                    NumLocationsVisible = !isExpanded && status.Result == PermissionStatus.Granted;
                 });
             }
         }

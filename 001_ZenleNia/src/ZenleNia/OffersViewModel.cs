@@ -317,11 +317,16 @@ namespace ZenleNia
             get
             {
                 // Pull-to-refresh already shows its own spinner, so the HUD is skipped.
-                // IsRefreshing is reset only after loading completes.
+                // IsRefreshing is reset once loading ends, whether or not it succeeded.
                 return refreshOffers ?? (refreshOffers = new Command(async () => {
-                    await UpdateOffers(showProgressHud: false);
-
-                    IsRefreshing = false;
+                    try
+                    {
+                        await UpdateOffers(showProgressHud: false);
+                    }
+                    finally
+                    {
+                        IsRefreshing = false;
+                    }
                 }));
             }
         }
@@ -356,126 +361,131 @@ namespace ZenleNia
                 TinyIoCContainer.Current.Resolve<IProgressHud>().Show("Loading Offers");
             }
 
-            var locator = CrossGeolocator.Current;
-
-            // Check if we have location access
-            if (locator.IsGeolocationEnabled && locator.IsGeolocationAvailable && (status == PermissionStatus.Granted))
+            try
             {
-                ShowDistancePicker = true;
+                var locator = CrossGeolocator.Current;
 
-                // Waits up to 10 seconds for a position fix.
-                var position = await locator.GetPositionAsync(TimeSpan.FromMilliseconds(10000));
-
-                LocalSpan = MapSpan.FromCenterAndRadius(new Position(position.Latitude, position.Longitude), Distance.FromMiles(SelectedRadius));
-
-                // Reads the static Span that the LocalSpan setter just assigned.
-                var bounds = Span.GetBoundingBox();
-
-                var response = await Api.GetCardholderOffersLocationsInBox(Singleton<UserController>.Instance.CardnumberStripped, bounds);
-
-                if (response?.Data != null)
+                // Check if we have location access
+                if (locator.IsGeolocationEnabled && locator.IsGeolocationAvailable && (status == PermissionStatus.Granted))
                 {
-                    // Deferred query. It is enumerated again below, but it yields the same item
-                    // objects, so the distances set in the loop persist.
-                    var newOffers = response.Data.Where(o =>
-                        o.Enabled &&
-                        (o.DisplayDate <= DateTime.Now) &&
-                        ((o.EndDate == DateTime.MinValue) || (o.EndDate.Date >= DateTime.Now.Date)));
+                    ShowDistancePicker = true;
 
-                    var currentPosition = new Position(position.Latitude, position.Longitude);
+                    // Waits up to 10 seconds for a position fix.
+                    var position = await locator.GetPositionAsync(TimeSpan.FromMilliseconds(10000));
 
-                    foreach (var offer in newOffers)
+                    LocalSpan = MapSpan.FromCenterAndRadius(new Position(position.Latitude, position.Longitude), Distance.FromMiles(SelectedRadius));
+
+                    // Reads the static Span that the LocalSpan setter just assigned.
+                    var bounds = Span.GetBoundingBox();
+
+                    var response = await Api.GetCardholderOffersLocationsInBox(Singleton<UserController>.Instance.CardnumberStripped, bounds);
+
+                    if (response?.Data != null)
                     {
-                        // Offers with no locations keep the default of twice the radius, so the
-                        // next filter drops them.
-                        offer.ShortestDistance = findShortestDistance(currentPosition, offer.OfferedAt.Select(o => o.FirstOrDefault().Value));
-                    }
+                        // Deferred query. It is enumerated again below, but it yields the same item
+                        // objects, so the distances set in the loop persist.
+                        var newOffers = response.Data.Where(o =>
+                            o.Enabled &&
+                            (o.DisplayDate <= DateTime.Now) &&
+                            ((o.EndDate == DateTime.MinValue) || (o.EndDate.Date >= DateTime.Now.Date)));
 
-                    // Keeps offers within the radius, nearest first.
-                    Offers = new ObservableCollection<Offer>(newOffers.Where(o => o.ShortestDistance <= SelectedRadius).OrderBy(o => o.ShortestDistance));
+                        var currentPosition = new Position(position.Latitude, position.Longitude);
 
-                    var tobacco_provider_name = SM["special_offers_tobacco_provider"];
-
-                    // Add tobacco special offers (if applicable)
-                    if ((response.SpecialOffers != null) && response.SpecialOffers.ContainsKey(tobacco_provider_name) && !string.IsNullOrWhiteSpace(response.SpecialOffers[tobacco_provider_name]))
-                    {
-                        // Inserted after filtering, so the link offer always sits first and is
-                        // never removed by distance.
-                        offers.Insert(0, new Offer()
+                        foreach (var offer in newOffers)
                         {
-                            Description = SM["special_offers_tobacco_title"],
-                            Subtitle = SM["special_offers_tobacco_subtitle"],
-                            OfferUrl = response.SpecialOffers[tobacco_provider_name],
-                            IsTobacco = true
-                        });
-                    }
-                }
-                else
-                {
-                    Offers = null;
-                }
-            }
-            else if (Settings["mrt_location_services"].BoolValue)
-            {
-                // Without a position, offers come from a fixed bounding box and no radius applies.
-                ShowDistancePicker = false;
-
-                var response = await Api.GetCardholderOffersLocationsInBox(Singleton<UserController>.Instance.CardnumberStripped, LocationController.BOUNDS_USA);
-
-                if (response?.Data != null)
-                {
-                    var newOffers = response.Data.Where(o =>
-                    {
-                        // Offer enabled
-                        if (o.Enabled)
-                        {
-                            // Offer start date has passed
-                            if (o.DisplayDate.Date <= DateTime.Now.Date)
-                            {
-                                // Offer expiration date has *not* passed
-                                return (o.EndDate == DateTime.MinValue) || (o.EndDate.Date >= DateTime.Now.Date);
-                            }
+                            // Offers with no locations keep the default of twice the radius, so the
+                            // next filter drops them.
+                            offer.ShortestDistance = findShortestDistance(currentPosition, offer.OfferedAt.Select(o => o.FirstOrDefault().Value));
                         }
 
-                        return false;
-                    });
+                        // Keeps offers within the radius, nearest first.
+                        Offers = new ObservableCollection<Offer>(newOffers.Where(o => o.ShortestDistance <= SelectedRadius).OrderBy(o => o.ShortestDistance));
 
-                    Offers = new ObservableCollection<Offer>(newOffers);
+                        var tobacco_provider_name = SM["special_offers_tobacco_provider"];
 
-                    var tobacco_provider_name = SM["special_offers_tobacco_provider"];
-
-                    // Add tobacco special offers (if applicable)
-                    if ((response.SpecialOffers != null) && response.SpecialOffers.ContainsKey(tobacco_provider_name) && !string.IsNullOrWhiteSpace(response.SpecialOffers[tobacco_provider_name]))
-                    {
-                        offers.Insert(0, new Offer()
+                        // Add tobacco special offers (if applicable)
+                        if ((response.SpecialOffers != null) && response.SpecialOffers.ContainsKey(tobacco_provider_name) && !string.IsNullOrWhiteSpace(response.SpecialOffers[tobacco_provider_name]))
                         {
-                            Description = SM["special_offers_tobacco_title"],
-                            Subtitle = SM["special_offers_tobacco_subtitle"],
-                            OfferUrl = response.SpecialOffers[tobacco_provider_name],
-                            IsTobacco = true
+                            // Inserted after filtering, so the link offer always sits first and is
+                            // never removed by distance.
+                            offers.Insert(0, new Offer()
+                            {
+                                Description = SM["special_offers_tobacco_title"],
+                                Subtitle = SM["special_offers_tobacco_subtitle"],
+                                OfferUrl = response.SpecialOffers[tobacco_provider_name],
+                                IsTobacco = true
+                            });
+                        }
+                    }
+                    else
+                    {
+                        Offers = null;
+                    }
+                }
+                else if (Settings["mrt_location_services"].BoolValue)
+                {
+                    // Without a position, offers come from a fixed bounding box and no radius applies.
+                    ShowDistancePicker = false;
+
+                    var response = await Api.GetCardholderOffersLocationsInBox(Singleton<UserController>.Instance.CardnumberStripped, LocationController.BOUNDS_USA);
+
+                    if (response?.Data != null)
+                    {
+                        var newOffers = response.Data.Where(o =>
+                        {
+                            // Offer enabled
+                            if (o.Enabled)
+                            {
+                                // Offer start date has passed
+                                if (o.DisplayDate.Date <= DateTime.Now.Date)
+                                {
+                                    // Offer expiration date has *not* passed
+                                    return (o.EndDate == DateTime.MinValue) || (o.EndDate.Date >= DateTime.Now.Date);
+                                }
+                            }
+
+                            return false;
                         });
+
+                        Offers = new ObservableCollection<Offer>(newOffers);
+
+                        var tobacco_provider_name = SM["special_offers_tobacco_provider"];
+
+                        // Add tobacco special offers (if applicable)
+                        if ((response.SpecialOffers != null) && response.SpecialOffers.ContainsKey(tobacco_provider_name) && !string.IsNullOrWhiteSpace(response.SpecialOffers[tobacco_provider_name]))
+                        {
+                            offers.Insert(0, new Offer()
+                            {
+                                Description = SM["special_offers_tobacco_title"],
+                                Subtitle = SM["special_offers_tobacco_subtitle"],
+                                OfferUrl = response.SpecialOffers[tobacco_provider_name],
+                                IsTobacco = true
+                            });
+                        }
+                    }
+                    else
+                    {
+                        Offers = new ObservableCollection<Offer>();
+                    }
+
+                    if (showProgressHud)
+                    {
+                        TinyIoCContainer.Current.Resolve<IProgressHud>().Dismiss();
                     }
                 }
                 else
                 {
+                    // Location is unavailable and the fallback setting is off, so an empty list is
+                    // shown.
                     Offers = new ObservableCollection<Offer>();
                 }
-
+            }
+            finally
+            {
                 if (showProgressHud)
                 {
                     TinyIoCContainer.Current.Resolve<IProgressHud>().Dismiss();
                 }
-            }
-            else
-            {
-                // Location is unavailable and the fallback setting is off, so an empty list is
-                // shown.
-                Offers = new ObservableCollection<Offer>();
-            }
-
-            if (showProgressHud)
-            {
-                TinyIoCContainer.Current.Resolve<IProgressHud>().Dismiss();
             }
         }
 

@@ -72,16 +72,16 @@ namespace ZenleNia
 			var data = nvc.ToPost ();
 			Logger.Debug ("Request data length: {0}", data.Length);
 
-			HttpClient httpClient;
-			// A new HttpClient with the native handler is created on every call.
-			httpClient = new HttpClient(new KickbackNativeMessageHandler());
+			// A new HttpClient with the native handler is created on every call and disposed, with
+			// its response, when the call returns.
+			using var httpClient = new HttpClient(new KickbackNativeMessageHandler());
 			Uri pathuri;
 			if(path != null)
 				pathuri = new Uri(uri.AbsoluteUri + path);
 			else
 				pathuri = uri;
 
-			var response = await httpClient.PostAsync(pathuri, new StringContent(data, Encoding.UTF8, "application/x-www-form-urlencoded"));
+			using var response = await httpClient.PostAsync(pathuri, new StringContent(data, Encoding.UTF8, "application/x-www-form-urlencoded"));
 			response.EnsureSuccessStatusCode();
 			string responseString = await response.Content.ReadAsStringAsync();
             // An empty body is only logged and still returned, so callers get an empty string

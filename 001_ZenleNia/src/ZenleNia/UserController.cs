@@ -142,6 +142,12 @@ namespace ZenleNia
             Prefix = String.Empty;
             Phone = String.Empty;
             LocationEnrolled = String.Empty;
+            Zip = String.Empty;
+            ActivationCode = String.Empty;
+            OptInEmailMessaging = false;
+            OptInMobileMessaging = false;
+            AlcoholOffers = false;
+            TobaccoOffers = false;
             BirthDate = GetDefaultBirthDay();
             State = GetDefaultState();
             Country = GetDefaultCountry();
@@ -186,7 +192,7 @@ namespace ZenleNia
 
         public async Task<bool> UpdateSecurityQuestions(string cardNumber)
         {
-            var response = await Api.SecurityQuestions(CardnumberStripped);
+            var response = await Api.SecurityQuestions(cardNumber.Trim().Replace("-", string.Empty));
             if (response.Succeeded)
             {
                 SecurityQuestions = response.Data;
@@ -282,6 +288,7 @@ namespace ZenleNia
         public async Task CheckCardNumber(bool isKiosk)
         {
             MockModeEnabled = false;
+            MockHasIssues = false;
             if (Regex.IsMatch(CardnumberStripped, "^0+(2|3)$"))
             {
                 MockModeEnabled = true;
@@ -322,6 +329,9 @@ namespace ZenleNia
             }
             else
             {
+                if (!await CheckCardUsage(isKiosk))
+                    return;
+
                 var response = await Api.ValidateCard(CardnumberStripped);
                 var checkValidResponse = response;
 
@@ -455,7 +465,7 @@ namespace ZenleNia
             var values = new List<NameValue>
             {
                 new NameValue("Prefix", Prefix),
-                new NameValue(CARDNUMBER, CardnumberStripped), new NameValue("PIN", Pin),
+                new NameValue("PIN", Pin),
                 new NameValue("FirstName", FirstName), new NameValue("LastName", LastName),
                 new NameValue("BirthDate", BirthDate.ToString("yyyy-M-d")), new NameValue(MOTHERSMAIDEN, MothersMaiden),
                 new NameValue(SECURITY1_ID, Security1_id), new NameValue(SECURITY1_ANSWER, Security1_answer),
@@ -590,8 +600,6 @@ namespace ZenleNia
                     ErrorMessage = "Invalid prefix"
                 });
 
-                TransitionToState(UserStates.LoggedIn, ControllerEvents.RegisterAndDispense, null);
-
                 return false;
             }
 
@@ -610,7 +618,7 @@ namespace ZenleNia
                 OnUserControllerResponse(new ControllerResponseEvent()
                 {
                     current = UserState,
-                    attempted = ControllerEvents.TryEnroll,
+                    attempted = ControllerEvents.RegisterAndDispense,
                     Response = ControllerUiResponse.EnrollSucceeded
                 });
 
@@ -730,7 +738,12 @@ namespace ZenleNia
             }
 
             Flag1FromOptIns(values);
-            CalculateGender(values);
+            var theGender = CalculateGender(values);
+            if (theGender != null)
+            {
+                values.Remove(values.FromKey(GENDER));
+                values.Add(theGender);
+            }
             var response = await Api.Update(CardnumberStripped, Pin, values);
 
             if (response.Succeeded)
@@ -752,7 +765,7 @@ namespace ZenleNia
                 });
             }
 
-            return false;
+            return response.Succeeded;
         }
 
         public async Task<bool> TryUpdate()
@@ -808,6 +821,17 @@ namespace ZenleNia
             {
                 var response = await Api.GetInfo(CardnumberStripped, Pin, LastName, Security1_answer,
                     Security2_answer);
+                if (!response.Succeeded)
+                {
+                    OnUserControllerResponse(new ControllerResponseEvent()
+                    {
+                        current = this.UserState,
+                        Response = ControllerUiResponse.FetchInfoFailed,
+                        ErrorMessage = response.Message
+                    });
+
+                    return null;
+                }
                 var dict = response.Data;
 
 

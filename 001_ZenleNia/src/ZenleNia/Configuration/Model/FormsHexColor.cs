@@ -34,9 +34,9 @@ namespace ZenleNia.Configuration.Model
                 switch (color.Length)
                 {
                     case 3:
-                        r = ((int.Parse(color.Substring(0, 1), NumberStyles.HexNumber) * 16) / (float)Byte.MaxValue);
-                        g = ((int.Parse(color.Substring(1, 1), NumberStyles.HexNumber) * 16) / (float)Byte.MaxValue);
-                        b = ((int.Parse(color.Substring(2, 1), NumberStyles.HexNumber) * 16) / (float)Byte.MaxValue);
+                        r = ((int.Parse(color.Substring(0, 1), NumberStyles.HexNumber) * 17) / (float)Byte.MaxValue);
+                        g = ((int.Parse(color.Substring(1, 1), NumberStyles.HexNumber) * 17) / (float)Byte.MaxValue);
+                        b = ((int.Parse(color.Substring(2, 1), NumberStyles.HexNumber) * 17) / (float)Byte.MaxValue);
                         a = 1;
                         break;
                     case 6:
