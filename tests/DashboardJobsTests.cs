@@ -172,7 +172,8 @@ namespace Tests
         {
             using (Service.Start(Url))
             {
-                string output = new DeviceRunner().Run(With(Carter, "tab Locations", "tap SwitchMapButton", "item LocationList 2",
+                // A comma for the decimal point must not reach the directions' coordinates.
+                string output = new DeviceRunner { Locale = "de_DE.UTF-8" }.Run(With(Carter, "tab Locations", "tap SwitchMapButton", "item LocationList 2",
                     "type LocationInput Dayton, OH", "tap SearchButton", "type LocationInput Atlantis", "key LocationInput search",
                     "tap SwitchMapButton", "tap Directions", "back", "tap SwitchMapButton", "tap LocateMe"));
 

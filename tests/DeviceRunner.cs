@@ -27,6 +27,9 @@ namespace Tests
             }
         }
 
+        /// <summary>The device's language and region for LANG (such as de_DE.UTF-8); the test's own when null.</summary>
+        public string Locale { get; set; }
+
         /// <summary>The folder Device.dll is run from; BuiltFolder when null.</summary>
         public string DeviceFolder { get; set; }
 
@@ -44,6 +47,10 @@ namespace Tests
             if (DeviceJson != null)
             {
                 start.Environment["DEVICE_JSON"] = DeviceJson;
+            }
+            if (Locale != null)
+            {
+                start.Environment["LANG"] = Locale;
             }
             using (var device = Process.Start(start))
             {

@@ -143,12 +143,14 @@ namespace Tests
                     "tap DoneButton",
                     "type ActivationCode 1234", "tap DoneButton",
                     "type ActivationCode 111111", "tap DoneButton",
+                    "type ActivationCode 61-52-04x99",
                     "type ActivationCode 615204", "tap DoneButton");
 
                 Shows(output, "ActivationCodeActivity",
                     "TextView #ErrorMessage \"Please enter your activation code.\"",
                     "TextView #ErrorMessage \"The activation code is 6 characters long.\"",
-                    "TextView #ErrorMessage \"That activation code is not valid.\"");
+                    "TextView #ErrorMessage \"That activation code is not valid.\"",
+                    "> type ActivationCode 61-52-04x99", "TextField #ActivationCode \"615204\"", "> type ActivationCode 615204");
                 Assert.Contains("EnrollActivity", Last(output));
             }
         }
@@ -200,7 +202,8 @@ namespace Tests
         {
             using (Service.Start(Url))
             {
-                string output = new DeviceRunner().Run(new[] { "type CardNumber 7001230000000142", "tap DoneButton", "tap SubmitButton" }
+                string output = new DeviceRunner().Run(new[] { "type CardNumber 7001230000000142", "tap DoneButton", "tap SubmitButton",
+                        "select MonthInput February", "select DayInput 30", "select YearInput 1985" }
                     .Concat(Form((DateTime.Now.Year - 13).ToString(), "anna@mail", "614555014", "What was the name of your first pet?", "12a4"))
                     .Concat(new[]
                     {

@@ -277,6 +277,8 @@ namespace Android.App
 		public string Title { get; internal set; }
 		/// <summary>The view given to the dialog (SetView), if any.</summary>
 		public View CustomView { get; internal set; }
+		/// <summary>Whether the back key closes the dialog.</summary>
+		public bool Cancelable { get; internal set; } = true;
 
 		public void SetTitle(string title)
 		{
@@ -366,6 +368,7 @@ namespace Android.App
 		string title;
 		string message;
 		View view;
+		bool cancelable = true;
 
 		protected AlertDialogBuilder(Context context)
 		{
@@ -402,6 +405,12 @@ namespace Android.App
 			return (TBuilder)this;
 		}
 
+		public TBuilder SetCancelable(bool cancelable)
+		{
+			this.cancelable = cancelable;
+			return (TBuilder)this;
+		}
+
 		public TBuilder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler)
 		{
 			buttons.Add(((int)DialogButtonType.Positive, text, handler));
@@ -431,6 +440,7 @@ namespace Android.App
 			dialog.Title = title;
 			dialog.Message = message;
 			dialog.CustomView = view;
+			dialog.Cancelable = cancelable;
 			buttons.ForEach(b => dialog.AddButton(b.Item1, b.Item2, b.Item3));
 			return dialog;
 		}

@@ -106,12 +106,15 @@ namespace Android.App
 			}
 		}
 
-		/// <summary>The back key: closes the top dialog, or goes to the activity's OnBackPressed.</summary>
+		/// <summary>The back key: closes the top dialog (unless it is not cancelable), or goes to the activity's OnBackPressed.</summary>
 		public static void Back()
 		{
 			if (Dialogs.Count > 0)
 			{
-				Dialogs[Dialogs.Count - 1].Dismiss();
+				if (Dialogs[Dialogs.Count - 1].Cancelable)
+				{
+					Dialogs[Dialogs.Count - 1].Dismiss();
+				}
 			}
 			else
 			{

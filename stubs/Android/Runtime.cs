@@ -147,5 +147,21 @@ namespace Android.OS
 		{
 			values[key] = value;
 		}
+
+		public int GetInt(string key)
+		{
+			values.TryGetValue(key, out object value);
+			return value is int i ? i : 0;
+		}
+
+		public void PutInt(string key, int value)
+		{
+			values[key] = value;
+		}
+
+		public void PutBoolean(string key, bool value)
+		{
+			values[key] = value;
+		}
 	}
 }

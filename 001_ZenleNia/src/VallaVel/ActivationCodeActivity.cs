@@ -126,6 +126,16 @@ namespace VallaVel
                 strippedText = strippedText.Substring(0, maxLength);
             }
 
+            // Written back through the editable, so the cursor stays at the end.
+            if (strippedText != e.Editable.ToString())
+            {
+                e.Editable.Clear();
+                foreach (char digit in strippedText)
+                {
+                    e.Editable.Append(digit);
+                }
+            }
+
             ActivationCodeInput.AfterTextChanged += HandleTextChanged;
 
         }

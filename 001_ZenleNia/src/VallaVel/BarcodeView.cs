@@ -146,7 +146,7 @@ namespace VallaVel
 
         private void CalculateAspectCardFit()
         {
-            RectF viewRect = new RectF(PaddingLeft, PaddingTop, this.Width - PaddingLeft - PaddingRight, this.Height - PaddingTop - PaddingBottom);
+            RectF viewRect = new RectF(PaddingLeft, PaddingTop, this.Width - PaddingRight, this.Height - PaddingBottom);
             float viewAspect = viewRect.Width() / viewRect.Height();
 
             float actualWidth, actualHeight;
@@ -164,8 +164,8 @@ namespace VallaVel
             }
             // Find out where to put the card - create a rect for it    
             float left, top;
-            left = (viewRect.Width() - actualWidth) / 2;
-            top = (viewRect.Height() - actualHeight) / 2;
+            left = viewRect.Left + (viewRect.Width() - actualWidth) / 2;
+            top = viewRect.Top + (viewRect.Height() - actualHeight) / 2;
             _cardRect = new RectF(left, top, left + actualWidth, top + actualHeight);
 
             _barcodeRect = RectFromRatios(_cardRect, barcodeRatios);
@@ -270,8 +270,8 @@ namespace VallaVel
 
         private bool GenerateBarcode()
         {
-            // Returns true when skipped, so true does not mean a bitmap exists. On a failed write,
-            // _bitmap keeps its previous value.
+            // Returns true when skipped, so true does not mean a bitmap exists. A failed write
+            // clears _bitmap, so no earlier card's barcode is drawn.
             if (this.Height == 0 || this.Width == 0 || _codeUPCa == null || _cardRect.IsEmpty)
             {
                 return true;
@@ -294,6 +294,7 @@ namespace VallaVel
             }
             catch (Exception)
             {
+                _bitmap = null;
                 return false;
             }
         }

@@ -50,10 +50,10 @@ namespace VallaVel
 
         private void _barcode_CardRectChanged(object sender, EventArgs e)
         {
-            // Puts the rotate button's right edge at the card's right edge, offset by the barcode
-            // view's left position.
+            // Puts the rotate button's right and bottom edges at the card's, offset by the barcode
+            // view's left and top position.
             int rightMargin = (int)_barcode.CardRect.Right + _barcode.Left;
-            int bottomMargin = (int)_barcode.CardRect.Bottom + _barcode.Bottom;
+            int bottomMargin = (int)_barcode.CardRect.Bottom + _barcode.Top;
 
             var rotateIcon = FindViewById<View>(Resource.Id.RotateButton);
             // Sets the edges directly instead of through layout params, so the next layout pass

@@ -21,11 +21,38 @@ namespace VallaVel
 
         bool external;
 
+        /// <summary>
+        /// For the framework, which recreates the fragment with this constructor; OnCreate then
+        /// takes the resource ids back from the saved state.
+        /// </summary>
+        public HtmlFragment()
+        {
+        }
+
         public HtmlFragment(int stringId, int bannerTextId, bool external = false)
         {
             UrlResourceId        = stringId;
             BannerTextResourceId = bannerTextId;
             this.external = external;
+        }
+
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            if (savedInstanceState != null)
+            {
+                UrlResourceId        = savedInstanceState.GetInt(nameof(UrlResourceId));
+                BannerTextResourceId = savedInstanceState.GetInt(nameof(BannerTextResourceId));
+                external = savedInstanceState.GetBoolean(nameof(external));
+            }
+        }
+
+        public override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            outState.PutInt(nameof(UrlResourceId), UrlResourceId);
+            outState.PutInt(nameof(BannerTextResourceId), BannerTextResourceId);
+            outState.PutBoolean(nameof(external), external);
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -42,7 +69,7 @@ namespace VallaVel
                 banner.SetViewMargins(0, null, 0, null);
             }
 
-            var size = (Utils.IsPortrait(this)) ? Resources.GetInteger (Resource.Integer.tab_banner_font_size_droidphone) : 
+            var size = (((DordeBex)Activity).IsPhone) ? Resources.GetInteger (Resource.Integer.tab_banner_font_size_droidphone) : 
                                                   Resources.GetInteger (Resource.Integer.tab_banner_font_size_droidtab);
 
             banner.TextSizeDp = size;

@@ -53,7 +53,7 @@ namespace VallaVel
                 view = context.LayoutInflater.Inflate(Resource.Layout.LocationTableRowView, null);
                 view.FindViewById(Resource.Id.DirectionsButton).Click += (sender, e) => {
                     var tapped = locations[(int)((View)sender).Tag];
-                    string url = $"https://maps.google.com/maps?daddr={tapped.Latitude},{tapped.Longitude}"; 
+                    string url = FormattableString.Invariant($"https://maps.google.com/maps?daddr={tapped.Latitude},{tapped.Longitude}"); 
                     var webIntent = Route.CreateRoute(context, "web");
                     webIntent.PutExtra(WebActivity.TITLE, context.GetString(Resource.String.web_directions_title));
                     webIntent.PutExtra(WebActivity.URL, url);

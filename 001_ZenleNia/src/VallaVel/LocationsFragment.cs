@@ -460,8 +460,9 @@ namespace VallaVel
                     var geoCoder = new Geocoder(Activity);
                     // Asks for at most 3 results inside a box from latitude 13.974 to 74.2 and
                     // longitude -169.2 to -51.6. The box only biases the search, so results
-                    // outside it can still arrive, which is why the country filter follows.
-                    var address = geoCoder.GetFromLocationName(location, 3, 13.974, -169.2, 74.2, -51.6).ToList();
+                    // outside it can still arrive, which is why the country filter follows. No
+                    // match may come back as null instead of an empty list.
+                    var address = (geoCoder.GetFromLocationName(location, 3, 13.974, -169.2, 74.2, -51.6) ?? new List<Address>()).ToList();
 
                     // Stop searching for things outside of North America.
                     address = address.Where(A => A.CountryName != null && (A.CountryName == "Canada" || A.CountryName == "United States" || A.CountryName == "Mexico")).ToList();

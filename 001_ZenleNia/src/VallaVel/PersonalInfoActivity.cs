@@ -174,8 +174,14 @@ namespace VallaVel
             //Create birthdate
             string birthDateString = $"{monthInput.SelectedItem.ToString()} {dayInput.SelectedItem.ToString()}, {yearInput.SelectedItem.ToString()}";
             // Builds a string such as "March 5, 1990" and parses it with the current culture. A
-            // combination that is not a real date, such as February 30, will throw here.
-            DateTime birthDate = DateTime.Parse(birthDateString);
+            // combination that is not a real date, such as February 30, counts as incomplete.
+            DateTime birthDate;
+            if (!DateTime.TryParse(birthDateString, out birthDate))
+            {
+                DisableAlcoholOptIn();
+                DisableTobaccoOptIn();
+                return;
+            }
 
             //Under age
             if(birthDate.GetAge() < 21){
@@ -526,9 +532,9 @@ namespace VallaVel
             Singleton<UserController>.Instance.Zip = zipInput.Text;
             Singleton<UserController>.Instance.Country = countryInput.SelectedItem.ToString();
             Singleton<UserController>.Instance.City = cityInput.Text;
-            // The state is stored as an abbreviation looked up by full name. A name that StateList
-            // lacks, such as a Canadian province, or a placeholder selection, makes FirstOrDefault
-            // return a default item, and reading Abbreviation from it throws.
+            // The state is stored as an abbreviation looked up by full name; StateList holds the US
+            // states and regions and the Canadian provinces. A placeholder selection makes
+            // FirstOrDefault return a default item, and reading Abbreviation from it throws.
             var state = StateList.States().FirstOrDefault(s => s.State == stateInput.SelectedItem.ToString()).Abbreviation;
             Singleton<UserController>.Instance.State = state;
             Singleton<UserController>.Instance.Phone = phoneInput.Text;

@@ -217,6 +217,8 @@ namespace VallaVel
             ListView.DividerHeight = 25;
 
             UpdateAccordingToState();
+            // A recreated view has no adapter until the list is built again here.
+            ReloadIssues();
         }
 
         void OnEnrollButtonPress(object sender, EventArgs e)
@@ -268,6 +270,10 @@ namespace VallaVel
             if (issues.Count > 0)
             {
                 noTransactionLayout.Visibility = ViewStates.Gone;
+            }
+            else
+            {
+                noTransactionLayout.Visibility = ViewStates.Visible;
             }
             
             // The adapter is replaced wholesale on every ISSUES change.

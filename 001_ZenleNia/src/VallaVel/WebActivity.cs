@@ -43,8 +43,8 @@ namespace VallaVel
                 var label = (BannerView)FindViewById(Resource.Id.title);
                 label.Text = title;
 
-                var size = (IsPhone) ? Resources.GetInteger(Resource.Integer.tab_banner_font_size_droidtab) :
-                                       Resources.GetInteger(Resource.Integer.tab_banner_font_size_droidphone);
+                var size = (IsPhone) ? Resources.GetInteger(Resource.Integer.tab_banner_font_size_droidphone) :
+                                       Resources.GetInteger(Resource.Integer.tab_banner_font_size_droidtab);
 
                 label.TextSizeDp = size;
             }
@@ -132,7 +132,15 @@ namespace VallaVel
         {
             public override void OnGeolocationPermissionsShowPrompt (string origin, GeolocationPermissions.ICallback callback)		
             {
-                callback.Invoke(origin, true, false);
+                // The user decides for each origin; the answer is not kept.
+                var dialog = new AlertDialog.Builder(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity, Resource.Style.AlertDialogTheme);
+                dialog.SetTitle(origin);
+                dialog.SetMessage("This page wants to use your location.");
+                dialog.SetCancelable(false);
+                dialog.SetPositiveButton("Allow", (sender, args) => callback.Invoke(origin, true, false));
+                dialog.SetNegativeButton("Don't Allow", (sender, args) => callback.Invoke(origin, false, false));
+
+                dialog.Show();
             }
 
             public override bool OnJsConfirm(WebView view, string url, string message, JsResult result)
@@ -145,6 +153,7 @@ namespace VallaVel
                 var dialog = new AlertDialog.Builder(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity, Resource.Style.AlertDialogTheme);
                 dialog.SetTitle(title + " says:");
                 dialog.SetMessage(message);
+                dialog.SetCancelable(false);
                 dialog.SetPositiveButton("OK", (sender, args) =>
                 {
                     dialog.Dispose();
@@ -171,6 +180,7 @@ namespace VallaVel
                 var dialog = new AlertDialog.Builder(Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity, Resource.Style.AlertDialogTheme);
                 dialog.SetTitle(title + " says:");
                 dialog.SetMessage(message);
+                dialog.SetCancelable(false);
                 dialog.SetPositiveButton("OK", (sender, args) =>
                 {
                     dialog.Dispose();

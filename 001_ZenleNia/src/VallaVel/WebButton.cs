@@ -14,7 +14,7 @@ namespace VallaVel
 
         public WebButton(Context context) : base(context)
         {
-
+            initialize();
         }
 
         public WebButton(Context context, IAttributeSet attrs) : base(context, attrs)
@@ -48,7 +48,7 @@ namespace VallaVel
 
         public WebButton(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
         {
-
+            initialize();
         }
 
     }
