@@ -110,6 +110,7 @@ namespace Android.OS
 
 	public enum BuildVersionCodes
 	{
+		Kitkat = 19,
 		O = 26
 	}
 

@@ -113,7 +113,7 @@ namespace VallaVel
         }
 
 
-        void HandleTextChanged(object IntentSender, Android.Text.AfterTextChangedEventArgs e)
+        void HandleTextChanged(object sender, Android.Text.AfterTextChangedEventArgs e)
         {
             ActivationCodeInput.AfterTextChanged -= HandleTextChanged;
 

@@ -52,14 +52,14 @@ namespace VallaVel
         {
             // Puts the rotate button's right and bottom edges at the card's, offset by the barcode
             // view's left and top position.
-            int rightMargin = (int)_barcode.CardRect.Right + _barcode.Left;
-            int bottomMargin = (int)_barcode.CardRect.Bottom + _barcode.Top;
+            int cardRight = (int)_barcode.CardRect.Right + _barcode.Left;
+            int cardBottom = (int)_barcode.CardRect.Bottom + _barcode.Top;
 
             var rotateIcon = FindViewById<View>(Resource.Id.RotateButton);
             // Sets the edges directly instead of through layout params, so the next layout pass
             // may override them. CardRectChanged re-applies them whenever the card moves.
-            rotateIcon.Right = rightMargin;
-            rotateIcon.Bottom = bottomMargin;
+            rotateIcon.Right = cardRight;
+            rotateIcon.Bottom = cardBottom;
         }
 
         private void _barcode_Click(object sender, EventArgs e)

@@ -157,7 +157,7 @@ namespace VallaVel
 
                     // A non-zero status or a missing payload is shown as an error using the
                     // server's message; the card field is left unchanged.
-                    if (response.Status != 0 || response.Data == null)
+                    if (response.Status != (int)KickbackStatusCode.Success || response.Data == null)
                     {
                         var errorDialog = new AlertDialog.Builder(this, Resource.Style.AlertDialogTheme);
 
@@ -253,16 +253,15 @@ namespace VallaVel
                     return true;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Any failure while requesting permission is treated as not granted.
-                var stack = ex.Message;
             }
 
             return false;
         }
 
-        private void HandleTextChanged (object IntentSender, Android.Text.AfterTextChangedEventArgs e)
+        private void HandleTextChanged (object sender, Android.Text.AfterTextChangedEventArgs e)
 		{
 			// Detached during the rewrite so editing the text does not call this handler again; it
 			// is reattached at the end.
@@ -496,11 +495,9 @@ namespace VallaVel
 				{
 					progress.Dismiss();
 
-					String field = e.Field;
-
 					// Only a "pin" field failure shows a message; other fields just close the
 					// progress dialog.
-					switch (field) {
+					switch (e.Field) {
 					case "pin": 
 						{
 							CardNumberInput.Error = GetString(Resource.String.login_pin_invalid_error);

@@ -49,15 +49,15 @@ namespace VallaVel{
             base.OnResume();
             // Network errors are only listened for while the screen is in the foreground. OnPause
             // removes the handler again, so only the visible activity shows the alert.
-            Singleton<UserController>.Instance.Api.ExceptionEventHandler += OnControllerResponse;
+            Singleton<UserController>.Instance.Api.ExceptionEventHandler += OnApiException;
         }
 
         protected override void OnPause(){
             base.OnPause();
-            Singleton<UserController>.Instance.Api.ExceptionEventHandler -= OnControllerResponse;
+            Singleton<UserController>.Instance.Api.ExceptionEventHandler -= OnApiException;
         }
 
-        private void OnControllerResponse(object sender, ExceptionEvent e){
+        private void OnApiException(object sender, ExceptionEvent e){
             // Only IO and web exceptions trigger the alert. Other exceptions are ignored here.
             if (e.Exception is Java.IO.IOException || e.Exception is WebException) {
                 // At most one network alert at a time. It is cleared on OK, so a later error can

@@ -131,9 +131,9 @@ namespace VallaVel
                     progress.Dismiss();
                     if (e.Field == "SecurityQuestions")
                     {
-                        var arr = Singleton<UserController>.Instance.SecurityQuestions.Select(x => x.question).ToArray();
-                        initSpinnerFromValues(firstSecurityQuestionInput, arr);
-                        initSpinnerFromValues(secondSecurityQuestionInput, arr);
+                        var questions = Singleton<UserController>.Instance.SecurityQuestions.Select(x => x.question).ToArray();
+                        initSpinnerFromValues(firstSecurityQuestionInput, questions);
+                        initSpinnerFromValues(secondSecurityQuestionInput, questions);
                     }
                     break;
 
@@ -233,8 +233,7 @@ namespace VallaVel
 
             AlertDialog termsDialog = dialog.Show();
 
-            int c = ContextCompat.GetColor(this, Resource.Color.popup_terms_button_text_color);
-            Color color = new Color(c);
+            Color color = new Color(ContextCompat.GetColor(this, Resource.Color.popup_terms_button_text_color));
 
             // Buttons exist only after Show(), so their colors can be set only once the dialog is
             // showing.

@@ -59,7 +59,6 @@ namespace VallaVel
         {
             var view = inflater.Inflate(Resource.Layout.HtmlFragment, container, false);
 
-            var bannerHeight = Resources.GetDimension(Resource.Dimension.tab_banner_height);
             var banner = view.FindViewById<BannerView>(Resource.Id.banner_control);
 
             banner.Text = GetString(BannerTextResourceId);

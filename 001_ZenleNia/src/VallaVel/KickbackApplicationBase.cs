@@ -151,16 +151,16 @@ namespace VallaVel
         }
 
         public virtual void setRoutes() {
-            Route.AddRoute("web", Context => new Android.Content.Intent(Android.App.Application.Context, typeof(WebActivity)));
-            Route.AddRoute("dashboard", Context => new Android.Content.Intent(Android.App.Application.Context, typeof(DashboardActivity)));
-            Route.AddRoute("card_entry", Context => new Android.Content.Intent(Android.App.Application.Context, typeof(CardEntryActivity)));
-            Route.AddRoute("login", Context => new Android.Content.Intent(Android.App.Application.Context, typeof(LoginActivity)));
-            Route.AddRoute("settings", Context => new Android.Content.Intent(Android.App.Application.Context, typeof(SettingsActivity)));
-            Route.AddRoute("card", Context => new Android.Content.Intent(Android.App.Application.Context, typeof(CardActivity)));
-            Route.AddRoute("enroll", Context => new Android.Content.Intent(Android.App.Application.Context, typeof(EnrollActivity)));
-            Route.AddRoute("game_status", Context => new Android.Content.Intent(Android.App.Application.Context, typeof(GamesStatusActivity)));
-            Route.AddRoute("security", Context => new Android.Content.Intent(Context, typeof(SecurityActivity)));
-            Route.AddRoute("activation_code", Context => new Android.Content.Intent(Context, typeof(ActivationCodeActivity)));
+            Route.AddRoute("web", context => new Android.Content.Intent(Android.App.Application.Context, typeof(WebActivity)));
+            Route.AddRoute("dashboard", context => new Android.Content.Intent(Android.App.Application.Context, typeof(DashboardActivity)));
+            Route.AddRoute("card_entry", context => new Android.Content.Intent(Android.App.Application.Context, typeof(CardEntryActivity)));
+            Route.AddRoute("login", context => new Android.Content.Intent(Android.App.Application.Context, typeof(LoginActivity)));
+            Route.AddRoute("settings", context => new Android.Content.Intent(Android.App.Application.Context, typeof(SettingsActivity)));
+            Route.AddRoute("card", context => new Android.Content.Intent(Android.App.Application.Context, typeof(CardActivity)));
+            Route.AddRoute("enroll", context => new Android.Content.Intent(Android.App.Application.Context, typeof(EnrollActivity)));
+            Route.AddRoute("game_status", context => new Android.Content.Intent(Android.App.Application.Context, typeof(GamesStatusActivity)));
+            Route.AddRoute("security", context => new Android.Content.Intent(context, typeof(SecurityActivity)));
+            Route.AddRoute("activation_code", context => new Android.Content.Intent(context, typeof(ActivationCodeActivity)));
         }
 
         bool ArePlayServicesAvailable()
@@ -184,7 +184,6 @@ namespace VallaVel
 
         void CreateNotificationChannel()
         {
-            var activity = CrossCurrentActivity.Current.Activity;
             if (Android.OS.Build.VERSION.SdkInt < Android.OS.BuildVersionCodes.O)
             {
                 // Notification channels are new in API 26 (and not a part of the

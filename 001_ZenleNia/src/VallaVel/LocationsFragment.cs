@@ -271,17 +271,16 @@ namespace VallaVel
             // The key is the row index, because markers are keyed by position in Locations. The
             // Any check above guarantees a match, so the default key 0 is never returned by
             // mistake.
-            var location = markers.FirstOrDefault(x => x.Value.Id == id).Key;
+            var row = markers.FirstOrDefault(x => x.Value.Id == id).Key;
 
             // Select the corresponding location in the table.
             var adapter = locationListView.Adapter as LocationTableAdapter;
-            adapter.SelectedItem = location;
+            adapter.SelectedItem = row;
             adapter.NotifyDataSetChanged();
 
             // Scroll through the table to show the selected location.
-            var View = locationListView.GetChildAt(0);
             // Scrolls the selected row into view with a 100 pixel offset from the top of the list.
-            locationListView.SmoothScrollToPositionFromTop(location, 100);
+            locationListView.SmoothScrollToPositionFromTop(row, 100);
         }
 
         /// <summary>
@@ -364,9 +363,7 @@ namespace VallaVel
         private void SetupListView()
         {
             // If the table is empty, create a table with no items so we don't crash.
-            var adapter = CreateArrayAdapter();
-
-            locationListView.Adapter = adapter;
+            locationListView.Adapter = CreateArrayAdapter();
             locationListView.ItemClick += (sender, e) =>
             {
                 // e.Id indexes straight into the current Locations sequence. If Locations is null
@@ -543,8 +540,8 @@ namespace VallaVel
             Resources.GetValue(Resource.Color.marker_hue, typedValue, true);
             var hue = typedValue.Float;
 
-            var color = BitmapDescriptorFactory.FromResource(Resource.Drawable.your_location_pin);
-            options.SetIcon(color);
+            var icon = BitmapDescriptorFactory.FromResource(Resource.Drawable.your_location_pin);
+            options.SetIcon(icon);
 
             userPin = map.AddMarker(options);
         }
@@ -563,13 +560,13 @@ namespace VallaVel
             // SearchBox takes west longitude, north latitude, east longitude, south latitude in
             // that order. Reordering these four values would query the wrong rectangle.
             var bounds = map.Projection.VisibleRegion.LatLngBounds;
-            var c1 = bounds.Southwest.Longitude;
-            var c2 = bounds.Northeast.Latitude;
-            var c3 = bounds.Northeast.Longitude;
-            var c4 = bounds.Southwest.Latitude;
+            var westLongitude = bounds.Southwest.Longitude;
+            var northLatitude = bounds.Northeast.Latitude;
+            var eastLongitude = bounds.Northeast.Longitude;
+            var southLatitude = bounds.Southwest.Latitude;
 
             // Issue an even that triggers a table refresh.
-            _locationController.SearchBox(c1, c2, c3, c4);
+            _locationController.SearchBox(westLongitude, northLatitude, eastLongitude, southLatitude);
         }
 
         /// <summary>
@@ -593,11 +590,11 @@ namespace VallaVel
             {
                 var location = locations[i];
 
-                var color = BitmapDescriptorFactory.FromResource(Resource.Drawable.location_pin);
+                var icon = BitmapDescriptorFactory.FromResource(Resource.Drawable.location_pin);
                 var options = new MarkerOptions()
                     .SetTitle(location.Name)
                     .SetPosition(new LatLng(location.Latitude, location.Longitude))
-                    .SetIcon(color);
+                    .SetIcon(icon);
 
                 // Show a message to tap the marker for more info on phones.
                 if (IsPortrait())

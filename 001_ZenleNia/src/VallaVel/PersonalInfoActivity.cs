@@ -400,7 +400,7 @@ namespace VallaVel
                 isValid = false;
                 if (firstError == null)
                 {
-                    firstError = (Android.Widget.TextView)monthInput.SelectedView;
+                    firstError = monthInput.SelectedView;
                     message.Text = GetString(Resource.String.personal_info_month_error);
                 }
             }
@@ -410,7 +410,7 @@ namespace VallaVel
                 isValid = false;
                 if (firstError == null)
                 {
-                    firstError = (Android.Widget.TextView)dayInput.SelectedView;
+                    firstError = dayInput.SelectedView;
                     message.Text = GetString(Resource.String.personal_info_day_error);
                     isValid = false;
                 }
@@ -422,7 +422,7 @@ namespace VallaVel
                 if (firstError == null)
                 {
                     message.Text = GetString(Resource.String.personal_info_year_error);
-                    firstError = (Android.Widget.TextView)yearInput.SelectedView;
+                    firstError = yearInput.SelectedView;
                 }
             }
 
@@ -498,7 +498,7 @@ namespace VallaVel
                 if (firstError == null)
                 {
                     message.Text = this.GetString(Resource.String.personal_info_state_error);
-                    firstError = (Android.Widget.TextView)spinner.SelectedView;
+                    firstError = spinner.SelectedView;
                 }
             }
         }

@@ -119,8 +119,7 @@ namespace VallaVel
                     ViewHelper.SetViewMargins(banner, 0, null, 0, null);
                 }
             }
-            int bannerTextSize = Resources.GetInteger(Resource.Integer.tab_banner_font_size_droidphone);
-            banner.TextSizeDp = bannerTextSize;
+            banner.TextSizeDp = Resources.GetInteger(Resource.Integer.tab_banner_font_size_droidphone);
         }
 
         void LoadLandscapeOrientation(LayoutInflater inflater, View parentView)
@@ -136,8 +135,7 @@ namespace VallaVel
                 banner.LayoutParameters = llParams;
             }
 
-            int bannerTextSize = Resources.GetInteger(Resource.Integer.tab_banner_font_size_droidtab);
-            banner.TextSizeDp = bannerTextSize;
+            banner.TextSizeDp = Resources.GetInteger(Resource.Integer.tab_banner_font_size_droidtab);
         }
         /// <summary>
         /// Called on each view creation. The views are new each time, so the handlers are not

@@ -29,8 +29,7 @@ namespace VallaVel
             FindViewById(Resource.Id.BirthdateLabel).Visibility = ViewStates.Gone;
             FindViewById(Resource.Id.BirthdateFields).Visibility = ViewStates.Gone;
 
-            var messageContainer = (RelativeLayout)FindViewById(Resource.Id.SettingsMessageContainer); 
-            messageContainer.Visibility = ViewStates.Visible;
+            FindViewById(Resource.Id.SettingsMessageContainer).Visibility = ViewStates.Visible;
 
             fields1 = (LinearLayout)FindViewById(Resource.Id.FieldContainer1);
             fields2 = (LinearLayout)FindViewById(Resource.Id.FieldContainer2);

@@ -47,7 +47,7 @@ namespace VallaVel
             var transaction = issues[position];
             var date = transaction.GetDateTime();
             var pts = transaction.points;
-            var pt = transaction.points == "1"; // means it's 1 point
+            var isOnePoint = transaction.points == "1";
 
             var view = convertView;
             if (view == null)
@@ -57,7 +57,7 @@ namespace VallaVel
             }
 
             view.FindViewById<TextView>(Resource.Id.TransactionTitle).Text = transaction.name;
-            view.FindViewById<TextView>(Resource.Id.TransactionPoints).Text = $"{pts} {(pt ? point : points)}";
+            view.FindViewById<TextView>(Resource.Id.TransactionPoints).Text = $"{pts} {(isOnePoint ? point : points)}";
             view.FindViewById<TextView>(Resource.Id.TransactionDate).Text = DTUtil.ConvertToDeviceShortDateFormat(date);
             view.FindViewById<TextView>(Resource.Id.TransactionTime).Text = DTUtil.ConvertToDeviceTimeFormat(date);
             view.FindViewById<TextView>(Resource.Id.TransactionAddress).Text = transaction.address;

@@ -15,7 +15,7 @@ namespace VallaVel
         public static bool IsPortrait(this Android.Support.V4.App.Fragment me)
         {
             // Throws when the fragment is not attached to an activity.
-            return ((Android.App.Activity) me.Activity).IsPortrait();
+            return me.Activity.IsPortrait();
         }
 
         /// <summary>

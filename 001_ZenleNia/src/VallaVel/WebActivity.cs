@@ -56,7 +56,7 @@ namespace VallaVel
             SetUpActionBar();
 
             var webView = (WebView)FindViewById(Resource.Id.webview);
-            webView.SetLayerType((int)Android.OS.Build.VERSION.SdkInt >= 19 ? LayerType.Hardware : LayerType.Software, null);
+            webView.SetLayerType(Android.OS.Build.VERSION.SdkInt >= Android.OS.BuildVersionCodes.Kitkat ? LayerType.Hardware : LayerType.Software, null);
 
             webView.Settings.JavaScriptEnabled = true;
             webView.SetBackgroundColor(Android.Graphics.Color.Transparent);
@@ -123,7 +123,7 @@ namespace VallaVel
                     .Create().Show();
             }
 
-            void aps(object o, DialogClickEventArgs e)
+            void OnErrorDialogOk(object o, DialogClickEventArgs e)
             {
                 activity.Finish();
             }
