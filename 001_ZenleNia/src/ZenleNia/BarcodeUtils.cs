@@ -11,9 +11,7 @@ namespace ZenleNia {
             // kbp needs at least 16 characters; prefix "4" plus ten characters gives 11 digits,
             // and the check digit makes 12.
             string partial = "4" + kbp.Substring(6, 10);
-            string rtn = partial + BarcodeUtils.CheckDigit(partial);
-
-            return rtn;
+            return partial + BarcodeUtils.CheckDigit(partial);
         }
 
         public static int CheckDigit(string str)

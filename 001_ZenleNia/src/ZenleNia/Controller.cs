@@ -15,8 +15,7 @@ namespace ZenleNia
         {
             get
             {
-                var nm = Singleton<NetworkManager>.Instance;
-                return nm.KickbackApi;
+                return Singleton<NetworkManager>.Instance.KickbackApi;
             }
         }
     }

@@ -14,7 +14,7 @@ namespace ZenleNia
         /// Sets ApiValue to the Female or Male value, never Unknown.
         /// </summary>
         public Honorific(bool isFemale, string title)
-        { this.Title = title; this.ApiValue = isFemale ? 1 : 2; }
+        { this.Title = title; this.ApiValue = isFemale ? Female : Male; }
 
         public string Title { get; set; }
         public int ApiValue { get; set; }
@@ -34,8 +34,7 @@ namespace ZenleNia
 
             var gender = rx.Groups[1].Value;
             var honorific = rx.Groups[2].Value;
-			Honorific rtn = new Honorific(gender.ToLower() == "f", honorific);
-			return rtn;
+			return new Honorific(gender.ToLower() == "f", honorific);
 		}
     }
 }

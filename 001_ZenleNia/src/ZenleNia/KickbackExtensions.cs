@@ -102,8 +102,7 @@ namespace ZenleNia
 
 		public static double ToRadians(this double degrees)
 		{
-			double rtn = Math.PI / 180 * degrees;
-			return rtn;
+			return Math.PI / 180 * degrees;
 		}
 
 		/// <summary>

@@ -20,7 +20,7 @@ namespace ZenleNia
 		public Dictionary<string, string> SpecialOffers { get; set; }
 		[JsonIgnore]
 		public Exception Exception { get; set; }
-		public bool Succeeded => Status == 0 && Exception == null;
+		public bool Succeeded => Status == (int)KickbackStatusCode.Success && Exception == null;
 	}
 
 	public class CardFromPhoneResponse
@@ -38,6 +38,6 @@ namespace ZenleNia
 		public bool Used { get; set; }
 		[JsonIgnore]
 		public Exception Exception { get; set; }
-		public bool Succeeded => Status == 0 && Exception == null;
+		public bool Succeeded => Status == (int)KickbackStatusCode.Success && Exception == null;
 	}
 }

@@ -23,7 +23,7 @@ namespace ZenleNia
 				Username = settings[Setting.kickback_api_name_android].StringValue,
 				Password = settings[Setting.kickback_api_password_android].StringValue,
 				Program = settings[Setting.program_name].StringValue,
-				CompanyId = Convert.ToInt32(settings[Setting.compandId].Value)
+				CompanyId = Convert.ToInt32(settings[Setting.company_id].Value)
 			};
 			KickbackApi = new KickbackApi(ApiConfiguration)
 			{

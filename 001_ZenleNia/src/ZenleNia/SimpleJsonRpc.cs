@@ -46,7 +46,7 @@ namespace ZenleNia
 			{
 				Error = (s, e) =>
 				{
-					string msg = (string)e.ErrorContext.Error.Message.Clone();
+					string msg = e.ErrorContext.Error.Message;
 					// Braces are doubled so the message is not read as format placeholders by the
 					// logger.
 					msg = msg.Replace("{", "{{").Replace("}", "}}");

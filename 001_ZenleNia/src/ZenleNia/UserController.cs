@@ -332,8 +332,7 @@ namespace ZenleNia
                 if (!await CheckCardUsage(isKiosk))
                     return;
 
-                var response = await Api.ValidateCard(CardnumberStripped);
-                var checkValidResponse = response;
+                var checkValidResponse = await Api.ValidateCard(CardnumberStripped);
 
                 if (!checkValidResponse.Succeeded)
                 {
@@ -360,8 +359,7 @@ namespace ZenleNia
 
                 var isRegisteredResponse = await Api.CheckRegistered(CardnumberStripped);
 
-                var ee = isRegisteredResponse.StatusCode;
-                switch (ee)
+                switch (isRegisteredResponse.StatusCode)
                 {
                     case KickbackStatusCode.AlreadyEnrolled:
                         OnUserControllerResponse(new ControllerResponseEvent

@@ -55,13 +55,13 @@ namespace ZenleNia.Configuration
         {
             // An IResourceFile must already be registered in the TinyIoC container; it opens each
             // listed strings file.
-            var fireHelper = TinyIoC.TinyIoCContainer.Current.Resolve<IResourceFile>();
+            var fileHelper = TinyIoC.TinyIoCContainer.Current.Resolve<IResourceFile>();
             var stringsList = ConfigurationHelper.LoadBundledJsonResource<Model.FilesList>(AppConfiguration.StringsFile);
             // Files are added in list order. A name repeated in any two files throws, so each key
             // must be unique across the whole list.
             foreach (var stringFile in stringsList.Files)
             {
-				StringManager.AddStringsFile(stringFile.File, fireHelper);
+				StringManager.AddStringsFile(stringFile.File, fileHelper);
             }
         }
 
@@ -78,11 +78,11 @@ namespace ZenleNia.Configuration
         public void InitializeFormsColorManager()
         {
 			// FormsColorManager must be set before this runs; the property has no default.
-			var fireHelper = TinyIoC.TinyIoCContainer.Current.Resolve<IResourceFile>();
+			var fileHelper = TinyIoC.TinyIoCContainer.Current.Resolve<IResourceFile>();
 			var colorsList = ConfigurationHelper.LoadBundledJsonResource<Model.FilesList>(AppConfiguration.ColorsFile);
 			foreach (var colorFile in colorsList.Files)
 			{
-				FormsColorManager.AddColorFile(colorFile.File, fireHelper);
+				FormsColorManager.AddColorFile(colorFile.File, fileHelper);
 			}
         }
 
@@ -91,20 +91,20 @@ namespace ZenleNia.Configuration
 		/// </summary>
 		public void InitializeSettingsManager()
         {
-			var fireHelper = TinyIoC.TinyIoCContainer.Current.Resolve<IResourceFile>();
+			var fileHelper = TinyIoC.TinyIoCContainer.Current.Resolve<IResourceFile>();
 			// Settings and UI settings feed one SettingsManager, so a key may appear in only one
 			// of the two lists.
 			var settingsList = ConfigurationHelper.LoadBundledJsonResource<Model.FilesList>(AppConfiguration.Settings);
 			foreach (var settingsFile in settingsList.Files)
 			{
-				SettingsManager.AddSettingsFile(settingsFile.File, fireHelper);
+				SettingsManager.AddSettingsFile(settingsFile.File, fileHelper);
 			}
 
             // We also have some specific settings for the UI
 			var uisettingsList = ConfigurationHelper.LoadBundledJsonResource<Model.FilesList>(AppConfiguration.UiSettings);
 			foreach (var settingsFile in uisettingsList.Files)
 			{
-				SettingsManager.AddSettingsFile(settingsFile.File, fireHelper);
+				SettingsManager.AddSettingsFile(settingsFile.File, fileHelper);
 			}
         }
     }

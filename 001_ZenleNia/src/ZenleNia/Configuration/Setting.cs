@@ -46,10 +46,7 @@ namespace ZenleNia.Configuration
         public const string app_center_api_key_ios = "app_center_api_key_ios";
         public const string app_center_api_key_android = "app_center_api_key_android";
 
-        /// <summary>
-        /// The constant name differs from its key; the stored key is "company_id".
-        /// </summary>
-        public const string compandId = "company_id";
+        public const string company_id = "company_id";
 
         /// <summary>
         /// Separate payment URLs for the test and production environments.

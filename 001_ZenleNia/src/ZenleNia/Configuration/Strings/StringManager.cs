@@ -120,8 +120,7 @@ namespace ZenleNia.Configuration.Strings
 
         public string Format<T>(string id, T arg)
         {
-            string value = String(id);
-            return StringUtils.FormatWith(value, arg);
+            return StringUtils.FormatWith(String(id), arg);
         }
 
         /// <summary>
